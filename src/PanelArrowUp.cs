@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class PanelArrowUp : Panel {
+
+	// Use this for initialization
+	void Start () {
+		kind = KIND.ARROW_UP;
+	}
+
+	/// <summary>
+	/// Same order as the other arrow panels: effect, flower swap, recovery point.
+	/// </summary>
+	override public void OnRidden(GameObject player){
+		PlayEffect();
+		ReplaceToFlowerPanel();
+		GetPanelPosition(player);
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PanelDoubleArrowRight : Panel {
+
+	// Use this for initialization
+	void Start () {
+		kind = KIND.ARROW_DOUBLE_RIGHT;
+	}
+
+	/// <summary>
+	/// No particle effect; only the flower swap and recovery point.
+	/// </summary>
+	override public void OnRidden(GameObject player){
+		ReplaceToFlowerPanel();
+		GetPanelPosition(player);
+	}
+}
