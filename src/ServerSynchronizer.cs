@@ -278,7 +278,7 @@ public class ServerSynchronizer {
             for (int i = 1; i <= 30; ++i) {
                 string recordDataString = (string)highScoreArray[i];
                 StagePlayRecord record = StagePlayRecord.fromSaveDataString(recordDataString);
-                if (record.rank != StagePlayRecord.Rank.none) {
+                if (record.rank != StagePlayRecord.Rank.None) {
                     SaveManager.saveStageRecord(i, record);
                 }
             }

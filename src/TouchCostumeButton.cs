@@ -211,9 +211,9 @@ public class TouchCostumeButton : MonoBehaviour
 	public void ButtonPushUp(){
 		// Runs after any release, even when no costume is held.
 		if(isPushUp){
-			// A drop counts only if a costume was being dragged and KohaneRoom is in its Idle
-			// state.
-			if(isPush && KohaneRoom.currentState == KohaneRoom.State.Idle ){
+			// A drop counts only if a costume was being dragged and KohaneRoom is in its
+			// costume-change state.
+			if(isPush && KohaneRoom.currentState == (int)KohaneRoom.ROOM_STATE.COSTUME_CHANGE ){
 			
 				// Same exclusive rectangle test as ButtonPushWhile, using the pointer position at
 				// release; the markers' positions are compared as screen coordinates.
@@ -380,10 +380,10 @@ public class TouchCostumeButton : MonoBehaviour
 				TouchObject [touchCostumeNum].transform.position = Input.mousePosition;
 				commentObject =TouchObject[touchCostumeNum].transform.GetChild(1).gameObject;
 
-				// Over the drop area while KohaneRoom is idle, the comment shows and the icon dims
+				// Over the drop area during KohaneRoom's costume change, the comment shows and the icon dims
 				// to 0.7 alpha. Anywhere else the comment hides, but the dimming stays until
 				// release.
-				if(Input.mousePosition.x > RengLeft.transform.position.x &&Input.mousePosition.x < RengRight.transform.position.x&&Input.mousePosition.y < RengUp.transform.position.y&&Input.mousePosition.y > RengDoun.transform.position.y && KohaneRoom.currentState == KohaneRoom.State.Idle){
+				if(Input.mousePosition.x > RengLeft.transform.position.x &&Input.mousePosition.x < RengRight.transform.position.x&&Input.mousePosition.y < RengUp.transform.position.y&&Input.mousePosition.y > RengDoun.transform.position.y && KohaneRoom.currentState == (int)KohaneRoom.ROOM_STATE.COSTUME_CHANGE){
 					costumeObject = TouchObject [touchCostumeNum].transform.GetChild(0).gameObject;
 
 					commentObject.SetActive(true);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Camera modes of WithCamera.
+/// </summary>
+public enum CAMERASTATE {
+	NORMAL,
+	ROTATE,
+}

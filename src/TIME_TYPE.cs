@@ -1,0 +1,8 @@
+/// <summary>
+/// Timer states of TimeValue.
+/// </summary>
+public enum TIME_TYPE {
+	STANDBY,
+	START,
+	STOP,
+}

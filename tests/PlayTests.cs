@@ -1,0 +1,113 @@
+// Tests of playing a stage (ScenePlayingGame as the host builds it): the loader, the goal and its record, ranks, panels.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests : GameTest
+{
+	static void StartStage(int stage)
+	{
+		SaveManager.saveSelectedStage("mapData" + stage);
+		SaveManager.saveSelectedStageNumber(stage);
+		Load("ScenePlayingGame");
+	}
+
+	static PlayerControl Player { get { return Object.FindObjectOfType<PlayerControl>(); } }
+
+	/// <summary>Steps until the intro banner hands over to play.</summary>
+	static void UntilPlaying()
+	{
+		Assert.True(Engine.StepUntil(() => Player.getState() == PLAYER_STATE.PLAYINGGAME, 600));
+	}
+
+	/// <summary>Puts the heroine over a panel of the course and lets her fall onto it.</summary>
+	static void LandOn(string panelName)
+	{
+		var panel = GameObject.Find(panelName);
+		Player.transform.position = panel.transform.position + Vector3.up * 2f;
+		Player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		// a ridden special panel turns into a floor
+		Assert.True(Engine.StepUntil(() => panel == null, 120));
+	}
+
+	[Fact]
+	public void StageOneToTheGoalSavesRecordAndBanksCoins()
+	{
+		StartStage(1);
+		var map = (Dictionary<string, object>)MiniJSON.Json.Deserialize(((TextAsset)Resources.Load("mapData1")).text);
+		Assert.Equal(((List<object>)map["panels"]).Count, Object.FindObjectOfType<StagePanelRoot>().transform.childCount);
+
+		Assert.Equal("goal", Program.Play(60f));
+		var record = SaveManager.loadStageRecord(1);
+		var time = Object.FindObjectOfType<TimeValue>();
+		Assert.Equal(GameMain.currentRank, record.rank);
+		Assert.NotEqual(StagePlayRecord.Rank.None, record.rank);
+		Assert.Equal(time.march_time, record.time, 3);
+		Assert.True(record.time > 0f);
+		Assert.Equal(Object.FindObjectOfType<CoinDisplay>().coin, SaveManager.loadCoinCount());
+		Assert.True(SaveManager.loadCoinCount() > 0);
+		int lifeScore = new[] { 0, 1000, 5000, 8000, 15000, 30000 }[record.life];
+		var score = Object.FindObjectOfType<Score>();
+		Assert.Equal((int)Mathf.Round(time.leftTime) * 1000 + lifeScore + score.now_score_combo + score.now_score_coin, record.totalScore);
+	}
+
+	[Fact]
+	public void SecondRunKeepsTheBetterOfEachField()
+	{
+		var old = new StagePlayRecord { combo = 50, life = 0, rank = StagePlayRecord.Rank.D, time = 1.5f, totalScore = 1 };
+		SaveManager.saveStageRecord(1, old);
+		StartStage(1);
+		Assert.Equal("goal", Program.Play(60f));
+		var record = SaveManager.loadStageRecord(1);
+		Assert.Equal(50, record.combo);
+		Assert.Equal(1.5f, record.time);
+		Assert.Equal(Object.FindObjectOfType<MyLife>().nokori_life, record.life);
+		Assert.Equal(GameMain.currentRank, record.rank);
+		Assert.True(record.totalScore > 1);
+	}
+
+	[Fact]
+	public void RankFollowsThresholdsAndTheDeathRule()
+	{
+		StartStage(1);
+		UntilPlaying();
+		var main = Object.FindObjectOfType<GameMain>();
+		var need = new Dictionary<StagePlayRecord.Rank, long> {
+			{ StagePlayRecord.Rank.S, int.MaxValue }, { StagePlayRecord.Rank.A, 1 }, { StagePlayRecord.Rank.B, 1 },
+			{ StagePlayRecord.Rank.C, 1 }, { StagePlayRecord.Rank.D, 0 } };
+		var allow = new Dictionary<StagePlayRecord.Rank, bool> {
+			{ StagePlayRecord.Rank.S, false }, { StagePlayRecord.Rank.A, false }, { StagePlayRecord.Rank.B, true },
+			{ StagePlayRecord.Rank.C, true }, { StagePlayRecord.Rank.D, true } };
+		main.SetRankNeedScores(need);
+		main.SetRankAllowDeath(allow);
+
+		// a fall below the course costs a life, and a death rules A out
+		Player.transform.position = new Vector3(0f, -31f, -20f);
+		Assert.True(Engine.StepUntil(() => Player.CountOfDead() == 1, 10));
+		Assert.Equal("goal", Program.Play(60f));
+		Assert.Equal(StagePlayRecord.Rank.B, GameMain.currentRank);
+	}
+
+	[Fact]
+	public void CoinAndTimePanelsReachScoreAndTimer()
+	{
+		StartStage(1);
+		UntilPlaying();
+		var coins = Object.FindObjectOfType<CoinDisplay>();
+		var score = Object.FindObjectOfType<Score>();
+		LandOn("PanelCoin");
+		Assert.Contains(coins.coin, new[] { 10, 50, 100 });
+		Assert.Equal(coins.coin * 10, score.now_score_coin);
+		Assert.Equal(1, Player.currentCombo);
+
+		// stage 2 has a time panel of +5 or +10 s
+		StartStage(2);
+		UntilPlaying();
+		var time = Object.FindObjectOfType<TimeValue>();
+		float before = time.leftTime;
+		LandOn("PanelTimeUp");
+		Engine.Step();
+		Assert.Contains(Mathf.Round(time.leftTime - before), new[] { 5f, 10f });
+	}
+}
