@@ -85,10 +85,7 @@ public class TreasureButton : MonoBehaviour {
 			path = "CostumeIcon/room_costume_icon_" + stageGetCostumeTable [stageNumber];
 		}
 		if (path != null) {
-			Sprite[] sprites = Resources.LoadAll<Sprite> (path);
-			if (sprites != null && sprites.Length > 0) {
-				prizeImage.sprite = sprites [0];
-			}
+			prizeImage.sprite = Resources.LoadAll<Sprite> (path) [0];
 		}
 	}
 

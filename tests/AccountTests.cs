@@ -47,20 +47,20 @@ public class AccountTests : GameTest
 		return found;
 	}
 
-	static void SaveLocalProgress(int coins, StagePlayRecord.Rank stage2Rank)
+	static void SaveLocalProgress()
 	{
-		SaveManager.saveCoinCount(coins);
+		SaveManager.saveCoinCount(1234);
 		SaveManager.saveGetCostume(5);
 		SaveManager.saveGetItemKind(3, 1);
 		SaveManager.saveGetUpTDrink();
-		SaveManager.saveStageRecord(2, new StagePlayRecord { time = 12.5f, totalScore = 800, rank = stage2Rank });
+		SaveManager.saveStageRecord(2, new StagePlayRecord { time = 12.5f, totalScore = 800, rank = StagePlayRecord.Rank.A });
 	}
 
 	// A user whose first log-in uploaded coins 1234 etc., then a different local save, then a second log-in.
 	void UploadThenLogInAgainWith(int localCoins)
 	{
 		Load("SceneTitle");
-		SaveLocalProgress(1234, StagePlayRecord.Rank.A);
+		SaveLocalProgress();
 		SignUp(Mail);
 		LogIn(Mail, "pw1");
 		Dialogs.OnClickLogoutButton(D("DialogSetting"));
@@ -107,7 +107,7 @@ public class AccountTests : GameTest
 	public void FirstLogIn_UploadsTheLocalSave()
 	{
 		Load("SceneTitle");
-		SaveLocalProgress(1234, StagePlayRecord.Rank.A);
+		SaveLocalProgress();
 		SignUp(Mail);
 		LogIn(Mail, "pw1");
 

@@ -243,6 +243,8 @@ public class MenuTests : GameTest
 	[Fact]
 	public void WithCameraFollowsThePlayer()
 	{
+		SaveManager.saveSelectedStage("mapData1");
+		SaveManager.saveSelectedStageNumber(1);
 		Load("ScenePlayingGame");
 		var player = GameObject.Find("Kohane").transform;
 		var camera = Camera.main.transform;

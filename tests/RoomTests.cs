@@ -217,7 +217,7 @@ public class RoomTests : GameTest
 		Engine.StepSeconds(0.5f);
 		var image = Path.Combine(Application.persistentDataPath, "image.png");
 		Assert.True(new FileInfo(image).Length > 0);
-		Assert.Equal(image, SocialConnector.LastImagePath.Replace('/', Path.DirectorySeparatorChar));
+		Assert.Equal(image, SocialConnector.LastImagePath);
 		Assert.Equal(at, button.anchoredPosition);
 	}
 }

@@ -61,7 +61,7 @@ public class WorldTests : GameTest
 	[Fact]
 	public void StageDialogShowsRecordStockAndThresholds()
 	{
-		Record(2, StagePlayRecord.Rank.A, 123456, 75.45f);
+		Record(2, StagePlayRecord.Rank.A, 123456, 75.25f);
 		SaveManager.saveGetUpTDrink();
 		SaveManager.saveGetUpTDrink();
 		SaveManager.saveGetCoinWorld();
@@ -73,7 +73,7 @@ public class WorldTests : GameTest
 		Assert.Equal(123456, Shown(d.Find("BestScore")));
 		Assert.Equal(1, Shown(d.Find("BestTimeMin")));
 		Assert.Equal(15, Shown(d.Find("BestTimeSecond")));
-		Assert.Equal(45, Shown(d.Find("BestTimeThird")));
+		Assert.Equal(25, Shown(d.Find("BestTimeThird")));
 		Assert.Equal(2, Shown(d.Find("ItemTDrink")));
 		Assert.Equal(0, Shown(d.Find("ItemUpTimer")));
 		Assert.Equal(1, Shown(d.Find("ItemCoinWorld")));

@@ -70,6 +70,7 @@ namespace UnityEngine
 			roots.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); pendingLoad = null;
 			Time.timeScale = 1f; Time.time = Time.unscaledTime = 0f; Time.frameCount = 0; fixedTime = 0f;
 			Input.Reset();
+			Application.Log.Clear();
 		}
 
 		/// <summary>Builds objects with their messages held back until the builder returns, as a scene loads.</summary>
@@ -295,7 +296,6 @@ namespace UnityEngine
 		{
 			if (!(original is GameObject) && !(original is Component))
 				return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-			if (original is TextAsset text) return new TextAsset(text.text) { name = text.name + "(Clone)" };
 			var go = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			var outer = pendingAwake;
