@@ -41,16 +41,21 @@ public static class Program
 			if (state == null || state.getState() == PLAYER_STATE.GAME_OVER) return "game over";
 			if (!pressed && state.getState() == PLAYER_STATE.PLAYINGGAME)
 			{
-				// touch the screen and push the stick up
-				Input.mousePosition = new Vector3(500f, 300f, 0f);
-				Input.mouseButton[0] = Input.mouseButtonDown[0] = true;
-				Engine.Step();
-				Input.mouseButtonDown[0] = false;
-				Input.mousePosition = new Vector3(500f, 400f, 0f);
+				PushStickForward();
 				pressed = true;
 			}
 			Engine.Step();
 		}
 		return "time out";
+	}
+
+	/// <summary>Touches the screen and pushes the stick up, as HoppingJoypad reads it (one frame passes).</summary>
+	public static void PushStickForward()
+	{
+		Input.mousePosition = new Vector3(500f, 300f, 0f);
+		Input.mouseButton[0] = Input.mouseButtonDown[0] = true;
+		Engine.Step();
+		Input.mouseButtonDown[0] = false;
+		Input.mousePosition = new Vector3(500f, 400f, 0f);
 	}
 }

@@ -7,40 +7,12 @@ using Xunit;
 
 public class PlayDialogTests : GameTest
 {
-	static void StartStage(int stage)
-	{
-		SaveManager.saveSelectedStage("mapData" + stage);
-		SaveManager.saveSelectedStageNumber(stage);
-		Load("ScenePlayingGame");
-	}
-
 	static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
-	/// <summary>Starts stage 1 and steps until the intro banner hands over to play.</summary>
-	static PlayerControl StartPlaying()
-	{
-		StartStage(1);
-		var player = Find<PlayerControl>();
-		Assert.True(Engine.StepUntil(() => player.getState() == PLAYER_STATE.PLAYINGGAME, 600));
-		return player;
-	}
-
-	/// <summary>Drops the heroine below the course and steps until the fall is counted and handled.</summary>
-	static void Fall(PlayerControl player)
-	{
-		uint dead = player.CountOfDead();
-		player.transform.position = new Vector3(0f, -31f, -20f);
-		Assert.True(Engine.StepUntil(() => player.CountOfDead() == dead + 1 && player.getState() != PLAYER_STATE.FALL, 10));
-	}
-
-	/// <summary>Touches the screen and pushes the stick up (as Program.Play does) until the timer starts at the start line.</summary>
+	/// <summary>Pushes the stick up (as Program.Play does) until the timer starts at the start line.</summary>
 	static TimeValue CrossTheStartLine()
 	{
-		Input.mousePosition = new Vector3(500f, 300f, 0f);
-		Input.mouseButton[0] = Input.mouseButtonDown[0] = true;
-		Engine.Step();
-		Input.mouseButtonDown[0] = false;
-		Input.mousePosition = new Vector3(500f, 400f, 0f);
+		Program.PushStickForward();
 		var time = Find<TimeValue>();
 		Assert.True(Engine.StepUntil(() => time.march_time > 0f, 600));
 		return time;
@@ -56,7 +28,7 @@ public class PlayDialogTests : GameTest
 	[Fact]
 	public void FallCostsALifeAndRespawnsOnTheLastPanel_NoLifeLeftIsGameOver()
 	{
-		var player = StartPlaying();
+		var player = StartPlaying(1);
 		var life = Find<MyLife>();
 		int lives = life.nokori_life;
 		// land on a panel away from the start: it becomes the recovery panel
@@ -98,7 +70,7 @@ public class PlayDialogTests : GameTest
 	[Fact]
 	public void TimeOutIsGameOverAndAContinueGivesTimeBack()
 	{
-		var player = StartPlaying();
+		var player = StartPlaying(1);
 		var dialog = Find<GameOverDialog>();
 		var time = CrossTheStartLine();
 		time.march_time = 200f;
@@ -119,7 +91,7 @@ public class PlayDialogTests : GameTest
 	[Fact]
 	public void ContinueCostsThousandCoinsAndCapsTheRankAtD()
 	{
-		var player = StartPlaying();
+		var player = StartPlaying(1);
 		var main = Find<GameMain>();
 		// rules under which this run would otherwise rank A (S is closed to a continued run anyway)
 		var need = new Dictionary<StagePlayRecord.Rank, long>();
@@ -162,7 +134,7 @@ public class PlayDialogTests : GameTest
 	[Fact]
 	public void PauseStopsTimeAndItsDialogResumesOrGoesBackToTheWorld()
 	{
-		StartPlaying();
+		StartPlaying(1);
 		var hopping = Find<SceneHopping>();
 		var pause = Find<PauseDialog>();
 		var hidden = Rect(pause).anchoredPosition;

@@ -6,20 +6,7 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	static void StartStage(int stage)
-	{
-		SaveManager.saveSelectedStage("mapData" + stage);
-		SaveManager.saveSelectedStageNumber(stage);
-		Load("ScenePlayingGame");
-	}
-
 	static PlayerControl Player { get { return Object.FindObjectOfType<PlayerControl>(); } }
-
-	/// <summary>Steps until the intro banner hands over to play.</summary>
-	static void UntilPlaying()
-	{
-		Assert.True(Engine.StepUntil(() => Player.getState() == PLAYER_STATE.PLAYINGGAME, 600));
-	}
 
 	/// <summary>Puts the heroine over a panel of the course and lets her fall onto it.</summary>
 	static void LandOn(string panelName)
@@ -70,8 +57,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void RankFollowsThresholdsAndTheDeathRule()
 	{
-		StartStage(1);
-		UntilPlaying();
+		StartPlaying(1);
 		var main = Object.FindObjectOfType<GameMain>();
 		var need = new Dictionary<StagePlayRecord.Rank, long> {
 			{ StagePlayRecord.Rank.S, int.MaxValue }, { StagePlayRecord.Rank.A, 1 }, { StagePlayRecord.Rank.B, 1 },
@@ -83,8 +69,7 @@ public class PlayTests : GameTest
 		main.SetRankAllowDeath(allow);
 
 		// a fall below the course costs a life, and a death rules A out
-		Player.transform.position = new Vector3(0f, -31f, -20f);
-		Assert.True(Engine.StepUntil(() => Player.CountOfDead() == 1, 10));
+		Fall(Player);
 		Assert.Equal("goal", Program.Play(60f));
 		Assert.Equal(StagePlayRecord.Rank.B, GameMain.currentRank);
 	}
@@ -92,8 +77,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void CoinAndTimePanelsReachScoreAndTimer()
 	{
-		StartStage(1);
-		UntilPlaying();
+		StartPlaying(1);
 		var coins = Object.FindObjectOfType<CoinDisplay>();
 		var score = Object.FindObjectOfType<Score>();
 		LandOn("PanelCoin");
@@ -102,8 +86,7 @@ public class PlayTests : GameTest
 		Assert.Equal(1, Player.currentCombo);
 
 		// stage 2 has a time panel of +5 or +10 s
-		StartStage(2);
-		UntilPlaying();
+		StartPlaying(2);
 		var time = Object.FindObjectOfType<TimeValue>();
 		float before = time.leftTime;
 		LandOn("PanelTimeUp");

@@ -298,19 +298,12 @@ namespace UnityEngine
 				return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
 			var go = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
-			var outer = pendingAwake;
-			pendingAwake = new List<Behaviour>();
-			GameObject copy;
-			try
-			{
-				copy = CopyTree(go, map);
-				foreach (var pair in map.ToList()) if (pair.Key is Component src) CopyFields(src, (Component)pair.Value, map);
-				copy.name = go.name + "(Clone)";
-				copy.transform.SetParent(parent, false);
-				if (position.HasValue) copy.transform.position = position.Value;
-				if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-			}
-			finally { var list = pendingAwake; pendingAwake = outer; }
+			var copy = CopyTree(go, map);
+			foreach (var pair in map.ToList()) if (pair.Key is Component src) CopyFields(src, (Component)pair.Value, map);
+			copy.name = go.name + "(Clone)";
+			copy.transform.SetParent(parent, false);
+			if (position.HasValue) copy.transform.position = position.Value;
+			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			if (copy.activeInHierarchy) ActivationChanged(copy, true);
 			return original is GameObject ? copy : map[original];
 		}

@@ -54,9 +54,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool isTrigger;
-		bool on = true;
-		public bool enabled { get { return on; } set { on = value; } }
+		public bool isTrigger, enabled = true;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		internal virtual Vector3 Size { get { return Vector3.one; } }
 		internal virtual Vector3 Center { get { return Vector3.zero; } }
