@@ -312,6 +312,7 @@ public static class Scenes
 		var bg = Ui("BgScrollView", canvas, typeof(ScrollRect)).GetComponent<ScrollRect>();
 		var scroll = Ui("ScrollView", canvas, typeof(ScrollRect), typeof(WorldScroll));
 		Set(scroll.GetComponent<WorldScroll>(), "bg", bg);
+		scroll.GetComponent<ScrollRect>().onValueChanged.AddListener(scroll.GetComponent<WorldScroll>().OnScrollValueChanged);
 
 		var world = Obj("SceneWorld", null, typeof(SceneWorld));
 		Set(world.GetComponent<SceneWorld>(), "scroll", scroll.GetComponent<ScrollRect>());
@@ -395,9 +396,11 @@ public static class Scenes
 		var canvas = Ui("Canvas", null).transform;
 		var k = Ui("KohaneBox", canvas, typeof(KohaneBox)).GetComponent<KohaneBox>();
 		k.boxBg01_10 = Ui("BoxBg01_10", canvas);
+		// the box opens on page 1-10; the other pages and the debug page wait hidden
 		k.boxBg11_20 = Ui("BoxBg11_20", canvas);
 		k.boxBg21_30 = Ui("BoxBg21_30", canvas);
 		k.boxOption = Ui("BoxOption", canvas);
+		foreach (var page in new[] { k.boxBg11_20, k.boxBg21_30, k.boxOption }) page.SetActive(false);
 		// one card per stage, index = stage 1..30 (index 0 unused)
 		GameObject Card(int stage, string part, params System.Type[] types) { return Ui(part + stage, canvas, types); }
 		Set(k, "stageItemLock", Many(31, i => Card(i, "ItemLock")));
@@ -449,6 +452,8 @@ public static class Scenes
 		room.cameraObject = camera;
 		room.openDecisionDialogObject = Shown("DecisionDialog", false);
 		room.hatenaObject = Many(26, i => Ui("Hatena" + i, room.panelObject.transform));
+		room.hatenaObject[0].SetActive(false);	// costumes 0 and 1 are always owned
+		room.hatenaObject[1].SetActive(false);
 		room.ViewCameraObject = Many(3, i => Shown("ViewCameraButton" + (i + 1), false));
 		room.PauseModeNow = Shown("PauseModeNow", false);
 		room.ViewModeNow = Shown("ViewModeNow", true);

@@ -39,6 +39,7 @@ public class RoomTests : GameTest
 		Assert.True(SaveManager.loadGetCostume(25));
 		Assert.False(Room.hatenaObject[25].activeSelf);
 		Assert.True(Room.hatenaObject[2].activeSelf);
+		Assert.False(Room.hatenaObject[0].activeSelf || Room.hatenaObject[1].activeSelf);
 		Assert.Equal(10000, SaveManager.loadCoinCount());
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { SaveManager.loadStand(), SaveManager.loadHopupTimer(), SaveManager.loadUpTDrink(), SaveManager.loadCoinWorld() });
 

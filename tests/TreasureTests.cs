@@ -91,6 +91,10 @@ public class TreasureTests : GameTest
 		SaveManager.saveGetItemKind(1, 2);
 		SaveManager.saveGetItemKind(2, 1);
 		Load("SceneKohaneBox");
+		GameObject[] pages = { Box.boxBg01_10, Box.boxBg11_20, Box.boxBg21_30, Box.boxOption };
+		Assert.Equal(new[] { true, false, false, false }, pages.Select(p => p.activeSelf).ToArray());
+		Box.ChangeFrom11to20();
+		Assert.Equal(new[] { false, true, false, false }, pages.Select(p => p.activeSelf).ToArray());
 		Assert.Same(Box.itemRankSprite[2], RankCard(1));
 		Assert.Same(Box.itemNameSprite03[1], Box.itemName[1].GetComponent<Image>().sprite);
 		Assert.Same(Box.itemRankSprite[1], RankCard(2));

@@ -134,5 +134,8 @@ public class WorldTests : GameTest
 
 		Load("SceneWorld");
 		Assert.Equal(0.25f, Find<ScrollRect>("Canvas/ScrollView").verticalNormalizedPosition);
+		Assert.Equal(0.25f, Find<ScrollRect>("Canvas/BgScrollView").verticalNormalizedPosition);
+		Find<ScrollRect>("Canvas/ScrollView").verticalNormalizedPosition = 0.5f;
+		Assert.Equal(0.5f, Find<ScrollRect>("Canvas/BgScrollView").verticalNormalizedPosition);
 	}
 }

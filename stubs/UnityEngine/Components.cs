@@ -185,12 +185,16 @@ namespace UnityEngine
 		public class InputField : Selectable { public string text = ""; }
 		public class ScrollRect : Behaviour
 		{
+			public class ScrollRectEvent : Events.UnityEvent<Vector2> { }
 			public RectTransform content;
-			public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
+			Vector2 position = new Vector2(0f, 1f);
+			public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+			public float verticalNormalizedPosition { get { return position.y; } set { normalizedPosition = new Vector2(position.x, value); } }
+			public float horizontalNormalizedPosition { get { return position.x; } set { normalizedPosition = new Vector2(value, position.y); } }
 			public Vector2 normalizedPosition
 			{
-				get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-				set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
+				get { return position; }
+				set { if (value == position) return; position = value; onValueChanged.Invoke(position); }
 			}
 		}
 		public class Canvas : Behaviour { }
