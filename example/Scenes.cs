@@ -193,14 +193,41 @@ public static class Scenes
 		Set(gameMain, "coinDisplay", coins);
 		Set(gameMain, "reachStartLineMessage", Add<Animator>("ReachStartLineMessage", canvas));
 		Set(gameMain, "StagePanelRoot", root);
-		// the stage-30 beam course: 14, 20, 7, 68 and 60 beams
+		// the stage-30 beam course: 14, 20, 7, 68 and 60 beams, each group over its stretch of mapData30
 		var beams = new[] { 14, 20, 7, 68, 60 };
+		var rootZ = new[] { -70f, -40f, -30f, -45f, 0f };	// puts each group's run inside the z band in which GameMain moves it
 		for (int b = 0; b < beams.Length; b++)
 		{
 			var beamRoot = Obj("Beam" + (b + 1), null);
+			beamRoot.transform.position = new Vector3(0f, 0f, rootZ[b]);
 			Set(gameMain, "Beam" + (b + 1) + "Obj", beamRoot);
-			Set(gameMain, "Beam" + (b + 1), Many(beams[b], i => Obj("Beam", beamRoot.transform)));
+			int group = b;
+			Set(gameMain, "Beam" + (b + 1), Many(beams[b], i => Beam(beamRoot.transform, group, i)));
 		}
+	}
+
+	/// <summary>
+	/// Beam i of group g (0-4) at the start position that GameMain sends it back to: dokuro and floor beams
+	/// take turns in the columns beside the main lane, below the panels where only a beam panel's trigger reaches.
+	/// Beams that run toward -z start at the front of their group's range, those toward +z at its back;
+	/// the beams that GameMain leaves standing wait beside the course.
+	/// </summary>
+	static GameObject Beam(Transform root, int g, int i)
+	{
+		var beam = Obj("Beam", root, typeof(Rigidbody), typeof(BoxCollider), typeof(PanelBeamMove));
+		beam.tag = i % 2 == 0 ? "BeamDokuro" : "BeamFloor";
+		beam.GetComponent<Rigidbody>().isKinematic = true;
+		var box = beam.GetComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(1f, 0.5f, 0.5f);
+		bool forward = (g == 1 && i % 2 == 1) || (g == 3 && ((i >= 9 && i < 17) || (i >= 26 && i < 34) || (i >= 44 && i < 51)));
+		bool standing = (g == 3 && i >= 51) || (g == 4 && i >= 30 && i < 35);
+		float stagger = 1.5f * (i / 3 % 4);
+		float z = forward ? new[] { 0f, -247.5f, 0f, -132f }[g] - stagger : new[] { -310.5f, -234f, -180f, -105f, -8f }[g] + stagger;
+		if (g == 4 && i >= 25 && i < 30) z = -40f;	// the sideways beams
+		float x = g == 0 ? (i < 7 ? 1.5f : -1.5f) : (i / 2 % 2 == 0 ? 1.5f : -1.5f);	// the right and left columns
+		beam.transform.localPosition = new Vector3(standing ? 4.5f : x, 0f, z);
+		return beam;
 	}
 
 	static GoalDialog GoalDialog(Transform canvas, PlayerControl player)
@@ -261,11 +288,15 @@ public static class Scenes
 			Panel<PanelArrowRight>(), Panel<PanelArrowRandom>(), Panel<PanelDoubleArrowUp>(), Panel<PanelDoubleArrowDown>(),
 			Panel<PanelDoubleArrowLeft>(), Panel<PanelDoubleArrowRight>(), Panel<PanelNoDamage>(), Panel<PanelDokuro>(),
 			Panel<PanelBroom>(), Panel<PanelReturn>(), Panel<PanelIce>(), Panel<PanelPitfall>(), Panel<PanelGoal>(), blank,
+			Panel<PanelLeftMove>(), Panel<PanelFloorMove>(), Panel<PanelFloorMove2>(), BeamPanel(), Panel<PanelFlower>(),
 		};
+		// a ridden special panel blooms into a flower, and the flower into a plain floor
+		var flower = list.Last();
+		Set(flower.GetComponent<PanelFlower>(), "panelOfAfterFlowering", list[1].GetComponent<Panel>());
 		foreach (var p in list)
 		{
-			// a ridden special panel turns into a plain floor
-			Set(p.GetComponent<Panel>(), "prefabFlowerPanels", new[] { list[1] });
+			foreach (var panel in p.GetComponentsInChildren<Panel>())
+				Set(panel, "prefabFlowerPanels", new[] { flower });
 			var coin = p.GetComponent<PanelCoin>();
 			if (coin != null) coin.prefabPopUpCoin = popUpCoin;
 			var platinum = p.GetComponent<PanelPlatinumCoin>();
@@ -299,6 +330,23 @@ public static class Scenes
 		go.GetComponent<BoxCollider>().isTrigger = true;
 		go.transform.localScale = new Vector3(1.5f, 1f, 1.5f);
 		return Prefab(go);
+	}
+
+	/// <summary>
+	/// PanelBeam with its two faces, the skull (PanelBeamDokuro) and the floor; its own trigger reaches
+	/// down to the beams that run below the panels, which the faces' triggers do not.
+	/// </summary>
+	static GameObject BeamPanel()
+	{
+		var beamPanel = Panel<PanelBeam>();
+		beamPanel.GetComponent<BoxCollider>().center = new Vector3(0f, -1.5f, 0f);
+		foreach (var face in new[] { "PanelBeamSkull", "PanelBeamFloor" })
+		{
+			var go = Obj(face, beamPanel.transform, typeof(BoxCollider), face == "PanelBeamSkull" ? typeof(PanelBeamDokuro) : typeof(PanelFloor));
+			go.tag = "Panel";
+			go.GetComponent<BoxCollider>().isTrigger = true;
+		}
+		return beamPanel;
 	}
 
 	static GameObject Prefab(GameObject go) { return Engine.MakePrefab(go); }

@@ -142,6 +142,7 @@ public class TimeValue : MonoBehaviour {
 			} else {
 				AddTime (AddTimeValue);
 			}
+			UpdateLeftTime ();	// PlayerControl の時間切れ判定が次の Update より先に読むため
 		}
 	}
 

@@ -75,12 +75,53 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void SideArrowsThrowHerIntoTheLaneBesideAndItsArrowsBack()
+	{
+		StartPlaying(5);
+		var life = Object.FindObjectOfType<MyLife>();
+		int lives = life.nokori_life;
+		Program.PushStickForward();
+		LandOn("PanelArrowLeft");
+		// she lands 20 units to the left, on the lane beside, and its right arrows throw her back
+		Assert.True(Engine.StepUntil(() => Player.recoveryPanelPosition.x == -20f, 150));
+		Assert.True(Engine.StepUntil(() => Player.recoveryPanelPosition.x == 0f, 300));
+		Assert.Equal(lives, life.nokori_life);
+		Assert.Equal("goal", Program.Play(60f));
+	}
+
+	[Fact]
+	public void StageThirtyBeamsTurnTheBeamPanelsAndASkullFaceCostsALife()
+	{
+		StartPlaying(30);
+		var life = Object.FindObjectOfType<MyLife>();
+		int lives = life.nokori_life;
+		// over the start line the game starts, and the first beams run while she is at the course's start
+		Player.transform.position = GameObject.Find("StartLine").transform.position + Vector3.up;
+		System.Func<PanelBeam, bool> skull = p => p.transform.Find("PanelBeamSkull").gameObject.activeSelf;
+		PanelBeam turned = null;
+		Assert.True(Engine.StepUntil(() => (turned = Object.FindObjectsOfType<PanelBeam>().FirstOrDefault(skull)) != null, 150));
+		Assert.True(Engine.StepUntil(() => !skull(turned), 150));
+
+		Assert.True(Engine.StepUntil(() => (turned = Object.FindObjectsOfType<PanelBeam>().FirstOrDefault(skull)) != null, 150));
+		Player.transform.position = turned.transform.position + Vector3.up * 0.6f;
+		Player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		Assert.True(Engine.StepUntil(() => life.nokori_life == lives - 1, 30));
+		Assert.Equal(PLAYER_STATE.DOKURO_DAMAGE, Player.getState());
+	}
+
+	[Fact]
 	public void CoinAndTimePanelsReachScoreAndTimer()
 	{
 		StartPlaying(1);
 		var coins = Object.FindObjectOfType<CoinDisplay>();
 		var score = Object.FindObjectOfType<Score>();
+		var at = GameObject.Find("PanelCoin").transform.position;
 		LandOn("PanelCoin");
+		// the ridden panel blooms, and the flower turns into a plain floor
+		Assert.NotNull(Object.FindObjectOfType<PanelFlower>());
+		Engine.StepSeconds(0.4f);
+		Assert.Null(Object.FindObjectOfType<PanelFlower>());
+		Assert.Contains(Object.FindObjectsOfType<PanelFloor>(), f => f.transform.position == at);
 		Assert.Contains(coins.coin, new[] { 10, 50, 100 });
 		Assert.Equal(coins.coin * 10, score.now_score_coin);
 		Assert.Equal(1, Player.currentCombo);

@@ -58,7 +58,7 @@ namespace UnityEngine
 		static List<Behaviour> pendingAwake;
 		static AsyncOperation pendingLoad;
 		static float fixedTime;
-		public static float FrameTime = 1f / 60f;
+		public static float FrameTime = 1f / 30f;	// no targetFrameRate is set: a phone runs Unity at 30 frames a second
 		public static string ActiveScene { get; private set; } = "";
 
 		public static void RegisterScene(string name, Action builder) { builders[name] = builder; }

@@ -101,22 +101,30 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+		static int Slice(float z) { return (int)Math.Floor(z / 4f); }
 		static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
 
 		internal static void Simulate(float dt)
 		{
 			var all = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
 			foreach (var rb in all.OfType<Rigidbody>().ToList()) if (!rb.destroyed) rb.Integrate(dt);
-			var colliders = all.OfType<Collider>().Where(Live).ToList();
-			var triggers = colliders.Where(c => c.isTrigger).ToList();
+			// each live collider's box and body once; the triggers by 4-unit slices along z, so a body meets only those near it
+			var boxes = all.OfType<Collider>().Where(Live).Select(c => (c, bounds: c.bounds, rb: c.attachedRigidbody)).ToList();
+			var slices = new Dictionary<int, List<(Collider c, Bounds bounds, Rigidbody rb)>>();
+			foreach (var t in boxes.Where(t => t.c.isTrigger))
+				for (int k = Slice(t.bounds.min.z); k <= Slice(t.bounds.max.z); k++)
+				{
+					if (!slices.TryGetValue(k, out var list)) slices[k] = list = new List<(Collider, Bounds, Rigidbody)>();
+					list.Add(t);
+				}
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (var body in colliders)
+			foreach (var body in boxes)
 			{
-				var rb = body.attachedRigidbody;
-				if (rb == null || !rb.detectCollisions) continue;
-				var b = body.bounds;
-				foreach (var t in triggers)
-					if (t != body && t.attachedRigidbody != rb && b.Intersects(t.bounds)) now.Add((body, t));
+				if (body.rb is null || !body.rb.detectCollisions) continue;
+				for (int k = Slice(body.bounds.min.z); k <= Slice(body.bounds.max.z); k++)
+					if (slices.TryGetValue(k, out var list))
+						foreach (var t in list)
+							if (!ReferenceEquals(t.c, body.c) && !ReferenceEquals(t.rb, body.rb) && body.bounds.Intersects(t.bounds)) now.Add((body.c, t.c));
 			}
 			foreach (var pair in now.Where(p => !touching.Contains(p)).ToList()) Send(pair, "OnTriggerEnter");
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
