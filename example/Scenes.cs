@@ -272,7 +272,7 @@ public static class Scenes
 		Set(number, "oneDigitsD1", Ui("D1", one.transform, typeof(Image)).GetComponent<Image>());
 		Set(number, "twoDigitsD1", Ui("D1", two.transform, typeof(Image)).GetComponent<Image>());
 		Set(number, "twoDigitsD10", Ui("D10", two.transform, typeof(Image)).GetComponent<Image>());
-		Set(number, "numberSprites", Many(10, i => Art("number_" + i)));
+		Set(number, "numberSprites", digitArt);
 		return goal;
 	}
 

@@ -99,10 +99,11 @@ public class PlayTests : GameTest
 		Player.transform.position = GameObject.Find("StartLine").transform.position + Vector3.up;
 		System.Func<PanelBeam, bool> skull = p => p.transform.Find("PanelBeamSkull").gameObject.activeSelf;
 		PanelBeam turned = null;
-		Assert.True(Engine.StepUntil(() => (turned = Object.FindObjectsOfType<PanelBeam>().FirstOrDefault(skull)) != null, 150));
+		System.Func<bool> anySkull = () => (turned = Object.FindObjectsOfType<PanelBeam>().FirstOrDefault(skull)) != null;
+		Assert.True(Engine.StepUntil(anySkull, 150));
 		Assert.True(Engine.StepUntil(() => !skull(turned), 150));
 
-		Assert.True(Engine.StepUntil(() => (turned = Object.FindObjectsOfType<PanelBeam>().FirstOrDefault(skull)) != null, 150));
+		Assert.True(Engine.StepUntil(anySkull, 150));
 		Player.transform.position = turned.transform.position + Vector3.up * 0.6f;
 		Player.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		Assert.True(Engine.StepUntil(() => life.nokori_life == lives - 1, 30));
