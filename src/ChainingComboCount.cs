@@ -43,9 +43,7 @@ public class ChainingComboCount : MonoBehaviour
 		}
 
 		countOfCombo = comboCount;
-		// This Show also runs after a zero combo has hidden the counter, so it ends up visible
-		// again.
-		Show();
+		if (comboCount > 0) Show();
 	}
 
 	public void Hide()

@@ -518,7 +518,7 @@ public class GameMain : MonoBehaviour {
     }
     if (isBeam2Start) {
       // ビーム３
-      for (int i = 9; i < 20; i += 2) {
+      for (int i = 11; i < 20; i += 2) {
         Beam2[i].transform.localPosition += beam2_1Speed;
         if (Beam2[i].transform.localPosition.z > -232.5) {
           Beam2[i].transform.localPosition = Beam2Pos[i];
@@ -982,7 +982,7 @@ public class GameMain : MonoBehaviour {
     GameMain.currentRank = currentRank;
 
     StagePlayRecord newRecord = new StagePlayRecord();
-    newRecord.combo = playerControl.currentCombo;
+    newRecord.combo = maxCombo;
     newRecord.life = NokoriLife;
     newRecord.rank = currentRank;
     newRecord.time = timeValue.march_time;

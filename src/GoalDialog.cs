@@ -194,10 +194,10 @@ public class GoalDialog : MonoBehaviour
 	public void ShowNewRecordBadge()
 	{
 		if (isNewRecord) {
-			newRecordBadge.SetTrigger("In");
-			// The trigger is set before the object is activated; the badge stays inactive if there
-			// is no new record.
+			// The object is activated before the trigger is set, since an inactive Animator drops it;
+			// the badge stays inactive if there is no new record.
 			newRecordBadge.gameObject.SetActive(true);
+			newRecordBadge.SetTrigger("In");
 		}
 	}
 

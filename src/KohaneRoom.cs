@@ -815,19 +815,19 @@ public class KohaneRoom : MonoBehaviour {
 
             }
             // When isCameraMove is set (the bed top view in OnClickViewCamera2), y is pinned at
-            // 2.5.
+            // the camera's height.
             if (!isCameraMove)
             {
                 worldPos = new Vector3(crossbuttonWidth * Mathf.Cos(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.x, crossbuttonheight * 0.01f + cameraObject.transform.localPosition.y, crossbuttonWidth * Mathf.Sin(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.z);
             }
             else
             {
-                worldPos = new Vector3(crossbuttonWidth * Mathf.Cos(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.x, 2.5f, crossbuttonheight * Mathf.Sin(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.z);
+                worldPos = new Vector3(crossbuttonWidth * Mathf.Cos(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.x, cameraObject.transform.localPosition.y, crossbuttonheight * Mathf.Sin(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.z);
             }
             // A move is applied only if the whole new position stays inside the room box: x from
-            // -1.5 to 1.5, y from 0.25 to 2.0, z from -1.3 to 1.5. A step that would leave the box
-            // is dropped entirely, not clamped.
-            if (worldPos.x > -1.5f && worldPos.x < 1.5f && worldPos.y > 0.25f && worldPos.y < 2.0f && worldPos.z > -1.3f && worldPos.z < 1.5f)
+            // -1.5 to 1.5, y from 0.25 to 2.0 (not checked in the top view, which sits at 2), z
+            // from -1.3 to 1.5. A step that would leave the box is dropped entirely, not clamped.
+            if (worldPos.x > -1.5f && worldPos.x < 1.5f && (isCameraMove || worldPos.y > 0.25f && worldPos.y < 2.0f) && worldPos.z > -1.3f && worldPos.z < 1.5f)
             {
                 cameraObject.transform.localPosition = worldPos;
             }
@@ -896,13 +896,13 @@ public class KohaneRoom : MonoBehaviour {
                 else if (touch0.phase == TouchPhase.Moved || touch1.phase == TouchPhase.Moved)
                 {
                     nextCoune = Vector3.Distance(touch0.position, touch1.position);
-                    if (Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 1 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 2 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 3 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 4 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 1 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 2 &&
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 3 &&
+                    if (Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 1 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 2 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 3 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 4 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 1 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 2 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 3 ||
                         Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 4)
                     {
                         zoomMoveState = (int)ZOOM_MOVE_STAYTE.STAY;
@@ -967,11 +967,11 @@ public class KohaneRoom : MonoBehaviour {
             }
             else
             {
-                worldZoom = new Vector3 (zoomValue * Mathf.Cos (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.x, 2.5f, zoomValue * Mathf.Sin (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.z);
+                worldZoom = new Vector3 (zoomValue * Mathf.Cos (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.x, cameraObject.transform.localPosition.y, zoomValue * Mathf.Sin (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.z);
             }
             // Zoom uses the same room box as cameraMove. A step that would leave the box is
             // ignored.
-            if (worldZoom.x > -1.5f && worldZoom.x < 1.5f && worldZoom.y > 0.25f && worldZoom.y < 2.0f && worldZoom.z > -1.3f && worldZoom.z < 1.5f)
+            if (worldZoom.x > -1.5f && worldZoom.x < 1.5f && (isCameraMove || worldZoom.y > 0.25f && worldZoom.y < 2.0f) && worldZoom.z > -1.3f && worldZoom.z < 1.5f)
             {
                 cameraObject.transform.localPosition = worldZoom;
             }
@@ -1111,6 +1111,7 @@ public class KohaneRoom : MonoBehaviour {
         // Resetting the heroine's pose is left to ReturnCostumeChange on the next fixed step.
         currentState = (int)ROOM_STATE.RETURN_COSTUME_CHANGE;
         ispauseCamera = false;
+        isCameraMove = false;
         isAnimetionLot = false;
         isAnimetionLot02 = false;
         // Clearing this static flag brings the controls guide back on the first pause of the next
@@ -1211,9 +1212,9 @@ public class KohaneRoom : MonoBehaviour {
         {
             //ベッドの時
             case (int)ANIME_PLACE.BED:
-                // This preset looks straight down (pitch 90) from y 2. That position is outside
-                // the move box, which tops out at 2.0, so cameraMove and zoom only take effect
-                // while they also pin y at 2.5.
+                // This preset looks straight down (pitch 90) from y 2. That height is outside
+                // the move box, which tops out below 2.0, so cameraMove and zoom keep y and
+                // check only x and z in this view.
                 isCameraMove = true;
                 cameraObject.transform.position = new Vector3(-1f, 2f, -0.5f);
                 cameraObject.transform.eulerAngles = new Vector3(90f, 180f, 0f);
@@ -1376,8 +1377,10 @@ public class KohaneRoom : MonoBehaviour {
         yield return new WaitForEndOfFrame();
         // The screenshot file is written later, not during this call, and this code reads it back
         // from persistentDataPath. The loop waits until the file exists with a non-zero size
-        // before passing it on.
-        Application.CaptureScreenshot(saveFileName);
+        // before passing it on, so an earlier share's file is removed first. A phone writes a
+        // bare name under persistentDataPath; other platforms need the full path.
+        System.IO.File.Delete(imagePath);
+        Application.CaptureScreenshot(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android ? saveFileName : imagePath);
         shareButtonRectTransform.anchoredPosition = sharedButtonOriginPosition;
 
         NowLoadingSimple.Show();

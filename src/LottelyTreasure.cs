@@ -274,7 +274,7 @@ public class LottelyTreasure : MonoBehaviour {
 		lotYokokuKind = Random.Range(0.0f, 1.00f);
 	
 		//予告確率抽選ループ
-		for(int index = 0; index <= 5 ; index++){
+		for(int index = 0; index < 5 ; index++){
 
 			//補正後
 			if(lotYokokuKind < lotYokokuTable[index, resultItemKind]){

@@ -481,6 +481,7 @@ public class PlayerControl : MonoBehaviour
                         {
                             audioSource.clip = audioClipBgm;
                             audioSource.Play();
+                            isNodamage = false;
                         }
 
                         // Only vertical movement is left free so the character keeps hopping on

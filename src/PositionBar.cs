@@ -47,12 +47,12 @@ public class PositionBar : MonoBehaviour {
 		}
 		var startPosition = startField.transform.position.z;
 		var goalPosition = goalField.transform.position.z;
-		// Shifts both positions by |start z| so the course begins near zero. Example: start -50,
+		// Shifts both positions by -start z so the course begins at zero. Example: start -50,
 		// goal 150 gives a goal of 200.
-		goalPosition += Mathf.Abs (startPosition);
+		goalPosition -= startPosition;
 		while( true )  {
 			var playerPosition = player.transform.position.z;
-			playerPosition += Mathf.Abs (startPosition);
+			playerPosition -= startPosition;
 			if( playerPosition <= goalPosition ) {
 				// Percent of the way from the shifted zero to the goal, clamped to 0..1.
 				var per = playerPosition / goalPosition;

@@ -243,7 +243,10 @@ public class SceneHopping : MonoBehaviour
 
 		// Capturing at end of frame makes the moved button already rendered out of the screenshot.
 		yield return new WaitForEndOfFrame();
-		Application.CaptureScreenshot(fileName);
+		// An earlier share's file is removed first, so the poll below waits for this capture. A
+		// phone writes a bare name under persistentDataPath; other platforms need the full path.
+		System.IO.File.Delete(imagePath);
+		Application.CaptureScreenshot(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android ? fileName : imagePath);
 
 		shareButtonRectTransform.anchoredPosition = sharedButtonOriginPosition;
 

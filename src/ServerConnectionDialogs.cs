@@ -124,6 +124,7 @@ public class ServerConnectionDialogs : MonoBehaviour {
                                 NowLoadingSimple.Hide();
                             } else {
                                 NowLoadingSimple.Hide();
+                                this.dialogFailConnection.Show();
                             }
                         });
                     }

@@ -217,73 +217,71 @@ public class ServerSynchronizer {
             return;
         }
 
-        ServerSynchronizeCallback nullCallback = _ => { };
-        // FetchFromServer is asynchronous, so the check below reads whatever is cached at this
-        // moment, not the fetched result.
-        FetchFromServer(nullCallback);
-
-        if (cacheServerSaveData == null) {
-            callback(false);
-            return;
-        }
-
-        // Local costumes are cleared first so flags set only locally do not survive the restore.
-        SaveManager.deletAllGetCostume();
-        ArrayList costumeArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_COSTUME];
-        for (int i = 0; i < costumeArray.Count; i++) {
-            if ((bool)costumeArray[i]) {
-                SaveManager.saveGetCostume(i);
+        // The restore reads the cache once the fetch has answered.
+        FetchFromServer(_ => {
+            if (cacheServerSaveData == null) {
+                callback(false);
+                return;
             }
-        }
-        SaveManager.saveCurrentCostume((TreasureButton.COSTUME)Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_CURRENT_COSTUME]));
 
-        SaveManager.deletAllGetItemKind();
-        ArrayList treasureArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_TREASURE];
-        // Expects exactly 31 groups of 3; a shorter server list throws partway, leaving local data
-        // partly cleared.
-        for (int i = 0; i < 31; i++) {
-            ArrayList itemKindArray = (ArrayList)treasureArray[i];
-            for (int j = 0; j < 3; j++) {
-                if ((bool)itemKindArray[j]) {
-                    SaveManager.saveGetItemKind(i, j);
+            // Local costumes are cleared first so flags set only locally do not survive the restore.
+            SaveManager.deletAllGetCostume();
+            ArrayList costumeArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_COSTUME];
+            for (int i = 0; i < costumeArray.Count; i++) {
+                if ((bool)costumeArray[i]) {
+                    SaveManager.saveGetCostume(i);
                 }
             }
-        }
+            SaveManager.saveCurrentCostume((TreasureButton.COSTUME)Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_CURRENT_COSTUME]));
 
-        SaveManager.saveCoinCount(Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_COIN]));
-
-        SaveManager.deletGetUpTDrink();
-        SaveManager.deletHopupTimer();
-        SaveManager.deletStand();
-        SaveManager.deletCoinWorld();
-        // Item counts are restored by adding one item per loop pass after clearing, e.g. a stored
-        // 3 gives three calls.
-        for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_UPPER_T_DRINK]); i++) {
-            SaveManager.saveGetUpTDrink();
-        }
-        for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_HOPUP_TIMER]); i++) {
-            SaveManager.saveGetHopupTimer();
-        }
-        for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_DOLL]); i++) {
-            SaveManager.saveGetStand();
-        }
-        for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_COIN_WORLD]); i++) {
-            SaveManager.saveGetCoinWorld();
-        }
-
-        ArrayList highScoreArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_HIGH_SCORE];
-        // Reads indices 1 to 30 only; index 0 written by Save is skipped, and records with rank
-        // none do not overwrite local ones.
-        if (highScoreArray.Count > 0) {
-            for (int i = 1; i <= 30; ++i) {
-                string recordDataString = (string)highScoreArray[i];
-                StagePlayRecord record = StagePlayRecord.fromSaveDataString(recordDataString);
-                if (record.rank != StagePlayRecord.Rank.None) {
-                    SaveManager.saveStageRecord(i, record);
+            SaveManager.deletAllGetItemKind();
+            ArrayList treasureArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_TREASURE];
+            // Expects exactly 31 groups of 3; a shorter server list throws partway, leaving local data
+            // partly cleared.
+            for (int i = 0; i < 31; i++) {
+                ArrayList itemKindArray = (ArrayList)treasureArray[i];
+                for (int j = 0; j < 3; j++) {
+                    if ((bool)itemKindArray[j]) {
+                        SaveManager.saveGetItemKind(i, j);
+                    }
                 }
             }
-        }
-        callback(true);
+
+            SaveManager.saveCoinCount(Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_COIN]));
+
+            SaveManager.deletGetUpTDrink();
+            SaveManager.deletHopupTimer();
+            SaveManager.deletStand();
+            SaveManager.deletCoinWorld();
+            // Item counts are restored by adding one item per loop pass after clearing, e.g. a stored
+            // 3 gives three calls.
+            for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_UPPER_T_DRINK]); i++) {
+                SaveManager.saveGetUpTDrink();
+            }
+            for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_HOPUP_TIMER]); i++) {
+                SaveManager.saveGetHopupTimer();
+            }
+            for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_DOLL]); i++) {
+                SaveManager.saveGetStand();
+            }
+            for (int i = 0; i < Convert.ToInt32(cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_ITEM_COIN_WORLD]); i++) {
+                SaveManager.saveGetCoinWorld();
+            }
+
+            ArrayList highScoreArray = (ArrayList)cacheServerSaveData[KEY_SERVER_SAVE_KOHANE2_PERSONAL_SAVE_HIGH_SCORE];
+            // Reads indices 1 to 30 only; index 0 written by Save is skipped, and records with rank
+            // none do not overwrite local ones.
+            if (highScoreArray.Count > 0) {
+                for (int i = 1; i <= 30; ++i) {
+                    string recordDataString = (string)highScoreArray[i];
+                    StagePlayRecord record = StagePlayRecord.fromSaveDataString(recordDataString);
+                    if (record.rank != StagePlayRecord.Rank.None) {
+                        SaveManager.saveStageRecord(i, record);
+                    }
+                }
+            }
+            callback(true);
+        });
     }
 
     public static void HasSaveDataOnServer(ServerSynchronizeHasCallback callback) {

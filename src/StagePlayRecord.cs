@@ -114,12 +114,12 @@ public class StagePlayRecord
 		Dictionary<string, object> dict = (Dictionary<string, object>)MiniJSON.Json.Deserialize(saveDataString);
 
 		if (dict.ContainsKey("time")) {
-			// A time of zero is written as the integer 0, which would come back as a long and fail
-			// the double cast.
+			// A whole-number time, such as 0, is written as an integer and comes back as a long,
+			// so the value is converted, not cast to double.
 			if(dict["time"].ToString() == "0") {
 				r.time = 0.0f;
 			} else {
-				r.time = (float)(double)dict["time"];
+				r.time = System.Convert.ToSingle(dict["time"]);
 			}
 		}
 

@@ -37,6 +37,7 @@ public class StageSelectDialogRankProvision : MonoBehaviour
 
 		TextAsset textAsset = Instantiate(Resources.Load(mapData)) as TextAsset;
 		string jsonString = textAsset.text;
+		Destroy(textAsset);
 
 		// MiniJSON returns whole numbers as long, so each value is unboxed to long before it is
 		// narrowed to int; without a rank object, S–C show 99999 and D shows 0.

@@ -236,8 +236,8 @@ public class TouchCostumeButton : MonoBehaviour
 
 					// The selection marker moves from the old costume to the new one before
 					// costume is overwritten.
-					nowSelectObject[touchCostumeNum].SetActive(true);
 					nowSelectObject[costume].SetActive(false);
+					nowSelectObject[touchCostumeNum].SetActive(true);
 
 					commentObject =TouchObject[touchCostumeNum].transform.GetChild(1).gameObject;
 					commentObject.SetActive(false);

@@ -1,8 +1,8 @@
 /*
  * Plays a rewarded video and credits coins when it finishes. The button handler starts the ad and
- * sets the static VungleStart flag. The finished-event handler adds 500 coins, saves to the server
- * and clears the flag, but only when the flag is set, so an ad finish not started from this button
- * grants nothing. Handlers are attached in Start after Vungle.init.
+ * sets the static VungleStart flag. The finished-event handler adds 500 coins for a completed view,
+ * saves to the server and clears the flag, but only when the flag is set, so an ad finish not
+ * started from this button grants nothing. Handlers are attached in Start after Vungle.init.
  */
 using UnityEngine;
 
@@ -34,8 +34,12 @@ public class VungleCommon : MonoBehaviour
             // here stops a second finished event from paying out again for the same press.
             if (VungleStart == true)
             {
-                SaveManager.addCoinCount(500);
-                ServerSynchronizer.Save();
+                // A skipped ad pays nothing.
+                if (args.IsCompletedView)
+                {
+                    SaveManager.addCoinCount(500);
+                    ServerSynchronizer.Save();
+                }
                 VungleStart = false;
             }
         };

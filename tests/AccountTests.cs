@@ -44,6 +44,7 @@ public class AccountTests : GameTest
 		query.Limit = 1;
 		query.OrderByDescending("updateDate");
 		query.FindAsync((List<NCMBObject> list, NCMBException e) => { found = list.Count > 0 ? list[0] : null; });
+		Engine.Step();
 		return found;
 	}
 
@@ -127,6 +128,8 @@ public class AccountTests : GameTest
 		Assert.True(Shown("DialogChooseSaveData"));
 
 		Dialogs.OnClickChooseSaveDialogServerButton(D("DialogChooseSaveData"));
+		// the server answers the query on the next frame
+		Engine.Step();
 		Assert.Equal(1234, SaveManager.loadCoinCount());
 		Assert.True(SaveManager.loadGetCostume(5));
 		Assert.Equal(StagePlayRecord.Rank.A, SaveManager.loadStageRecord(2).rank);

@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
 		Engine.Reset();
 		Scenes.RegisterAll();
+		Vungle.viewerSkips = false;
 	}
 
 	/// <summary>Loads a scene as the game would and runs its first frame (Start).</summary>

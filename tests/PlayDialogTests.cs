@@ -202,5 +202,11 @@ public class PlayDialogTests : GameTest
 		Vungle.playAd(false, string.Empty, 6);
 		Engine.StepSeconds(0.1f);
 		Assert.Equal(500, SaveManager.loadCoinCount());
+
+		// nor one that the viewer skips
+		Vungle.viewerSkips = true;
+		vungle.OnClick500CoinMovieButton();
+		Engine.StepSeconds(0.1f);
+		Assert.Equal(500, SaveManager.loadCoinCount());
 	}
 }

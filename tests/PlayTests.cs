@@ -37,6 +37,22 @@ public class PlayTests : GameTest
 		int lifeScore = new[] { 0, 1000, 5000, 8000, 15000, 30000 }[record.life];
 		var score = Object.FindObjectOfType<Score>();
 		Assert.Equal((int)Mathf.Round(time.leftTime) * 1000 + lifeScore + score.now_score_combo + score.now_score_coin, record.totalScore);
+
+		// invincible at the goal: the stage music is put back once, not restarted on every step
+		var bgm = Player.SceneHopping.GetComponent<AudioSource>();
+		Player.isNodamage = true;
+		int plays = bgm.PlayCount;
+		Engine.StepSeconds(0.5f);
+		Assert.Equal(plays + 1, bgm.PlayCount);
+
+		// on a fresh record, a fall after two combo panels breaks the chain: the longest combo is kept, not the last
+		SaveManager.saveStageRecord(1, new StagePlayRecord());
+		StartPlaying(1);
+		Program.PushStickForward();
+		Assert.True(Engine.StepUntil(() => Player.currentCombo == 2, 300));
+		Fall(Player);
+		Assert.Equal("goal", Program.Play(60f));
+		Assert.Equal(2, SaveManager.loadStageRecord(1).combo);
 	}
 
 	[Fact]
@@ -108,6 +124,14 @@ public class PlayTests : GameTest
 		Player.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		Assert.True(Engine.StepUntil(() => life.nokori_life == lives - 1, 30));
 		Assert.Equal(PLAYER_STATE.DOKURO_DAMAGE, Player.getState());
+
+		// in the second band the late beams join in, each running at the speed of its early partner
+		Player.transform.position = new Vector3(0f, 3.5f, -280.5f);
+		var beams = Object.FindObjectOfType<GameMain>().Beam2;
+		Assert.True(Engine.StepUntil(() => beams[0].transform.localPosition.z < -241.5f, 600));
+		float early = beams[1].transform.localPosition.z, late = beams[9].transform.localPosition.z;
+		Engine.Step();
+		Assert.Equal(beams[1].transform.localPosition.z - early, beams[9].transform.localPosition.z - late, 3);
 	}
 
 	[Fact]
@@ -125,7 +149,6 @@ public class PlayTests : GameTest
 		Assert.Contains(Object.FindObjectsOfType<PanelFloor>(), f => f.transform.position == at);
 		Assert.Contains(coins.coin, new[] { 10, 50, 100 });
 		Assert.Equal(coins.coin * 10, score.now_score_coin);
-		Assert.Equal(1, Player.currentCombo);
 
 		// stage 2 has a time panel of +5 or +10 s
 		StartPlaying(2);

@@ -108,6 +108,7 @@ public class RoomTests : GameTest
 		Assert.Equal(new[] { 3, 3, 0, 1 }, new[] { SaveManager.loadCostumePowreSpeed(), SaveManager.loadCostumePowreJump(), SaveManager.loadCostumePowreTime(), SaveManager.loadCostumePowreLife() });
 		object onServer = null;
 		new NCMBQuery<NCMBObject>("Kohane2PersonalSave").FindAsync((list, e) => onServer = list.Single()["currentCostume"]);
+		Engine.Step();
 		Assert.Equal(4, Convert.ToInt32(onServer));
 		Assert.True(Engine.StepUntil(() => Engine.ActiveScene == "SceneWorld", 300));
 	}
@@ -206,6 +207,22 @@ public class RoomTests : GameTest
 		Room.PauseCamera();
 		Assert.Equal(1f, heroine.speed);
 		Assert.False(Room.ShareButton.activeSelf);
+
+		// the bed's top view, paused: the cross buttons move the camera across the room at its height
+		while (!Places(heroine).Contains("start_bed_move"))
+		{
+			Room.OnClickKohaneViewEnd();
+			Engine.StepSeconds(0.05f);
+			heroine.Triggers.Clear();
+			EnterView();
+		}
+		Room.OnClickViewCamera1();
+		Room.OnClickViewCamera2();
+		Room.PauseCamera();
+		Room.OnClickCrossbuttonLeft();
+		Engine.StepSeconds(0.1f);
+		Assert.True(camera.localPosition.x > -1f + 0.03f);
+		Assert.Equal(2f, camera.localPosition.y);
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ public class SaveTests : GameTest
 	[Theory]
 	[InlineData(42.25f)]
 	[InlineData(0f)]
+	[InlineData(30f)]
 	public void StageRecordRoundTripsThroughTheSaveFile(float time)
 	{
 		var record = new StagePlayRecord { combo = 7, life = 2, rank = StagePlayRecord.Rank.A, time = time, totalScore = 123456 };

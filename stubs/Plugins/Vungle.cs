@@ -1,4 +1,4 @@
-// Stand-in for the Vungle ads SDK: no ad is shown; playAd reports the start at once and a completed view on a later frame.
+// Stand-in for the Vungle ads SDK: no ad is shown; playAd reports the start at once and a completed (or skipped) view on a later frame.
 using System;
 using UnityEngine;
 
@@ -18,6 +18,8 @@ public static class Vungle
 	public static event Action<bool> adPlayableEvent;
 	public static event Action<string> onLogEvent;
 #pragma warning restore 0067
+	// Whether the viewer skips the ads before their end.
+	public static bool viewerSkips;
 
 	public static void init(string androidAppId, string iosAppId, string windowsAppId)
 	{
@@ -43,7 +45,7 @@ public static class Vungle
 			UnityEngine.Object.Destroy(gameObject);
 			if (onAdFinishedEvent != null)
 			{
-				onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = true });
+				onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = !viewerSkips });
 			}
 		}
 	}

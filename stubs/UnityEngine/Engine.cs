@@ -242,7 +242,8 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 				return;
 			}
-			var go = (GameObject)o;
+			var go = o as GameObject;
+			if (go == null) { o.destroyed = true; return; }	// an asset such as a copied TextAsset
 			foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
 			foreach (var comp in go.components.ToList()) DestroyNow(comp);
 			go.transform.destroyed = true;
