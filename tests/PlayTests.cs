@@ -149,6 +149,7 @@ public class PlayTests : GameTest
 		Assert.Contains(Object.FindObjectsOfType<PanelFloor>(), f => f.transform.position == at);
 		Assert.Contains(coins.coin, new[] { 10, 50, 100 });
 		Assert.Equal(coins.coin * 10, score.now_score_coin);
+		Assert.Equal(1, Player.currentCombo);
 
 		// stage 2 has a time panel of +5 or +10 s
 		StartPlaying(2);

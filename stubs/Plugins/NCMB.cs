@@ -222,26 +222,12 @@ namespace NCMB
 			}
 			var found = records.Take(Limit).Select(record => (T)NCMBObject.FromStored(className, record)).ToList();
 			// A query answers on a later frame, as an answer over the network does; the other calls answer at once.
-			GameObject answer = new GameObject("NCMBQueryAnswer");
-			UnityEngine.Object.DontDestroyOnLoad(answer);
-			answer.AddComponent<NCMBQueryAnswer>().answer = () => callback(found, null);
+			NextFrame.Call("NCMBQueryAnswer", () => callback(found, null));
 		}
 
 		public void CountAsync(Action<int, NCMBException> callback)
 		{
 			callback(Readable().Count(), null);
-		}
-	}
-
-	// Calls back the query that created it in its first Update, then goes away.
-	class NCMBQueryAnswer : MonoBehaviour
-	{
-		public Action answer;
-
-		void Update()
-		{
-			UnityEngine.Object.Destroy(gameObject);
-			answer();
 		}
 	}
 

@@ -32,21 +32,12 @@ public static class Vungle
 		{
 			onAdStartedEvent();
 		}
-		GameObject player = new GameObject("VungleAdPlayer");
-		UnityEngine.Object.DontDestroyOnLoad(player);
-		player.AddComponent<VungleAdPlayer>();
-	}
-
-	// Raises the finish of the ad that created it in its first Update, then goes away.
-	class VungleAdPlayer : MonoBehaviour
-	{
-		void Update()
+		NextFrame.Call("VungleAdPlayer", () =>
 		{
-			UnityEngine.Object.Destroy(gameObject);
 			if (onAdFinishedEvent != null)
 			{
 				onAdFinishedEvent(new AdFinishedEventArgs { IsCompletedView = !viewerSkips });
 			}
-		}
+		});
 	}
 }

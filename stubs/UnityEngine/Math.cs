@@ -111,7 +111,7 @@ namespace UnityEngine
 				double sx = 2.0 * (w * x - y * z);
 				// straight up or down, yaw and roll turn about the same axis: the turn is given as yaw alone
 				if (Math.Abs(sx) > 0.9999) return new Vector3(Wrap(Math.PI / 2 * Math.Sign(sx)), Wrap(2.0 * Math.Atan2(y, w)), 0f);
-				double ex = Math.Abs(sx) >= 1.0 ? Math.PI / 2 * Math.Sign(sx) : Math.Asin(sx);
+				double ex = Math.Asin(sx);
 				double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
 				double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
