@@ -6,7 +6,7 @@ public class GameMain : MonoBehaviour {
   public GoalDialog goalDialog;
   public GameOverDialog gameover_board;
 
-  private GAME_STATE game_state_change;
+  private GAME_STATE gameState;
 
   private int currentStageNumber = 1;
 
@@ -328,7 +328,7 @@ public class GameMain : MonoBehaviour {
   }
 
   void Update() {
-    switch (game_state_change) {
+    switch (gameState) {
     case GAME_STATE.PLAYINGSTANDBY:
       // Stop floor
       PanelFloorMove.FloorMoveEnd();
@@ -380,7 +380,7 @@ public class GameMain : MonoBehaviour {
       BeamStateChange();
     }
     
-    if (game_state_change == GAME_STATE.PLAYINGGAME) {
+    if (gameState == GAME_STATE.PLAYINGGAME) {
       switch (beamState) {
       case 0:
         BeamMove1();
@@ -738,7 +738,7 @@ public class GameMain : MonoBehaviour {
   }
 
   void Initialize() {
-    game_state_change = GAME_STATE.PLAYINGSTANDBY;
+    gameState = GAME_STATE.PLAYINGSTANDBY;
 
     maxComboCount = FindObjectOfType<MaxComboCount>();
     gameover_board.Hide();
@@ -816,12 +816,12 @@ public class GameMain : MonoBehaviour {
   private void GameStandby() {
     // デバッグ用　スタートへ移動
     if (Input.GetKey(KeyCode.Space)) {
-      game_state_change = GAME_STATE.PLAYINGGAME;
+      gameState = GAME_STATE.PLAYINGGAME;
     }
   }
 
   public void GamePreStart() {
-    game_state_change = GAME_STATE.PRE_PLAY;
+    gameState = GAME_STATE.PRE_PLAY;
     playerControl.StartPlayGame();
     positionBar.Play();
   }
@@ -831,14 +831,14 @@ public class GameMain : MonoBehaviour {
   /// timer.
   /// </summary>
   public void OnTriggerEnterStartLine() {
-    if (game_state_change == GAME_STATE.PRE_PLAY) {
+    if (gameState == GAME_STATE.PRE_PLAY) {
       GameStart();
       reachStartLineMessage.Play("Show");
     }
   }
 
   private void GameStart() {
-    game_state_change = GAME_STATE.PLAYINGGAME;
+    gameState = GAME_STATE.PLAYINGGAME;
     playerControl.StartPlayGame();
     timeValue.StartGame();
     positionBar.Play();
@@ -849,7 +849,7 @@ public class GameMain : MonoBehaviour {
   /// other than 30.
   /// </summary>
   public void Goal() {
-    game_state_change = GAME_STATE.GOAL;
+    gameState = GAME_STATE.GOAL;
 
     Destroy(Beam5Obj);
     //ステージのｷﾞﾐｯｸストップ.
@@ -885,7 +885,7 @@ public class GameMain : MonoBehaviour {
   /// Coins are not saved here. Only the analytics event records them.
   /// </summary>
   public void GameOver() {
-    game_state_change = GAME_STATE.GAMEOVER;
+    gameState = GAME_STATE.GAMEOVER;
 
     // The clip is replaced with the game over music and set not to loop, so it plays once.
     audioSource = GetComponent<AudioSource>();
@@ -930,14 +930,13 @@ public class GameMain : MonoBehaviour {
     int coin_score = FindObjectOfType<Score>().now_score_coin;
     // The combo score is passed on unchanged. The max combo count is only shown and does not
     // change the points.
-    int final_combo_score = combo_score;
-    goalDialog.SetCombo(maxCombo, final_combo_score);
+    goalDialog.SetCombo(maxCombo, combo_score);
 
     int sum_score = time_score;
     // Each part is added only if the sum stays within int.MaxValue. A part that would overflow is
     // dropped entirely rather than clamped, so the total never wraps negative.
     if ((int.MaxValue - sum_score) >= life_table_score) sum_score += life_table_score;
-    if ((int.MaxValue - sum_score) >= final_combo_score) sum_score += final_combo_score;
+    if ((int.MaxValue - sum_score) >= combo_score) sum_score += combo_score;
     if ((int.MaxValue - sum_score) >= coin_score) sum_score += coin_score;
 
     goalDialog.SetTotalScore(sum_score);
@@ -1034,9 +1033,9 @@ public class GameMain : MonoBehaviour {
   /// on goal. The counter stops at int.MaxValue instead of wrapping.
   /// </summary>
   public void Continue() {
-    if (game_state_change == GAME_STATE.GAMEOVER) {
+    if (gameState == GAME_STATE.GAMEOVER) {
       gameover_board.Hide();
-      game_state_change = GAME_STATE.PLAYINGGAME;
+      gameState = GAME_STATE.PLAYINGGAME;
       timeValue.Continue();
       playerControl.Continue();
 

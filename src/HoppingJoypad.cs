@@ -101,27 +101,27 @@ public class HoppingJoypad : MonoBehaviour
         //원을 구하기위해 원의 반지름, float형
         float radious = 100.0f;
         //현재 원 중심에서 마우스까지의 거리
-        float retio = Vector3.Distance(joystick.transform.position, joy_click_pos);
+        float distance = Vector3.Distance(joystick.transform.position, joy_click_pos);
 
         float rad;
         //방금 구한 원을 이동 범위로 제한
 
         //retio가 반지름 보다 크면 계산
-        if (retio > radious)
+        if (distance > radious)
         {
             //y, x값을 통해 각도 구함, 라디안 값이 나옴
             rad = Mathf.Atan2(joy_move_value.y, joy_move_value.x);
 
             //거리를 원의 반지름으로 제한
-            retio = radious;
+            distance = radious;
 
             //거리가 제한된 좌표를 x, y에 각각 넣어줌
-            //sin(라디안) = y /retio, x = cos(라디안) * retio
+            //sin(라디안) = y /distance, x = cos(라디안) * distance
 
-            tempPos.x = retio * Mathf.Cos(rad) + joy_click_pos.x;
+            tempPos.x = distance * Mathf.Cos(rad) + joy_click_pos.x;
             // Past the 100 radius the knob is pulled back onto the circle along the same angle,
             // e.g. a drag of (150, 0) places it at (100, 0).
-            tempPos.y = retio * Mathf.Sin(rad) + joy_click_pos.y;
+            tempPos.y = distance * Mathf.Sin(rad) + joy_click_pos.y;
         }
 
         //조이스틱 조이스틱 이동 범위후 값을 넣어줌
@@ -150,7 +150,7 @@ public class HoppingJoypad : MonoBehaviour
         }
 
         // Each axis ends in -1..1; diagonals can exceed length 1.
-        value = new Vector2(joy_move_value.x / 100.0f, joy_move_value.y / 100.0f);
+        value = new Vector2(joy_move_value.x / JOY_MOVE_VALUE_MAX_X, joy_move_value.y / JOY_MOVE_VALUE_MAX_Y);
     }
 
     /// <summary>

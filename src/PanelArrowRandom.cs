@@ -14,8 +14,7 @@ public class PanelArrowRandom : Panel {
 	void Start () {
 		
 		// Int Random.Range excludes 4, so every case is reachable and kind is always set.
-		int num = Random.Range(0, 4);
-		switch(num){
+		switch(Random.Range(0, 4)){
 			case 0:
 				kind = KIND.ARROW_UP;
 				break;

@@ -10,8 +10,8 @@ public class PanelPlatinumCoin : Panel {
     }
     
     public override void OnRidden ( GameObject player ) {
-        GameObject panel = Instantiate ( prefabPopUpCoin, transform.position, Quaternion.identity ) as GameObject;
-        panel.transform.parent = transform.parent;
+        GameObject popup = Instantiate ( prefabPopUpCoin, transform.position, Quaternion.identity ) as GameObject;
+        popup.transform.parent = transform.parent;
         PlayEffect();
         ReplaceToFlowerPanel();
         GetPanelPosition(player);

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class PlayerControl : MonoBehaviour
 {              
-    PLAYER_STATE player_state_change;
+    PLAYER_STATE playerState;
     public bool fall_flag;
 
     public Vector3 recoveryPanelPosition;
@@ -380,7 +380,7 @@ public class PlayerControl : MonoBehaviour
     void FixedUpdate()
     {
         // Stateに応じた処理
-        switch (player_state_change)
+        switch (playerState)
         {
             case PLAYER_STATE.STANDBY:
                 StalkingPlayer();
@@ -396,13 +396,13 @@ public class PlayerControl : MonoBehaviour
                 // not also cost a life through this branch.
                 if (timeValue.leftTime <= 0.0f)
                 {
-                    player_state_change = PLAYER_STATE.TIMEOUT;
+                    playerState = PLAYER_STATE.TIMEOUT;
                     gameMain.GameOver();
                 }
 
                 // Life loss triggers GameOver at zero, but the state still becomes FALL;
                 // Precipitate then hides the character when no life remains.
-                if (IsPrecipitate() == true && player_state_change != PLAYER_STATE.TIMEOUT)
+                if (IsPrecipitate() == true && playerState != PLAYER_STATE.TIMEOUT)
                 {
                     myLife.LostLife();
                     if (myLife.IsZero())
@@ -411,7 +411,7 @@ public class PlayerControl : MonoBehaviour
                     }
                     causeOfDeath = CauseOfDeath.Fall;
                     CountUpDead();
-                    player_state_change = PLAYER_STATE.FALL;
+                    playerState = PLAYER_STATE.FALL;
                 }
                 falling = IsFalling();
                 MonitorCombo();
@@ -425,7 +425,7 @@ public class PlayerControl : MonoBehaviour
 
                 if (timeValue.leftTime <= 0.0f)
                 {
-                    player_state_change = PLAYER_STATE.TIMEOUT;
+                    playerState = PLAYER_STATE.TIMEOUT;
                     gameMain.GameOver();
                 }
 
@@ -434,7 +434,7 @@ public class PlayerControl : MonoBehaviour
                     NoDamageing();
                 }
 
-                if (IsPrecipitate() == true && player_state_change != PLAYER_STATE.TIMEOUT)
+                if (IsPrecipitate() == true && playerState != PLAYER_STATE.TIMEOUT)
                 {
                     myLife.LostLife();
                     if (myLife.IsZero())
@@ -443,7 +443,7 @@ public class PlayerControl : MonoBehaviour
                     }
                     causeOfDeath = CauseOfDeath.Fall;
                     CountUpDead();
-                    player_state_change = PLAYER_STATE.FALL;
+                    playerState = PLAYER_STATE.FALL;
                 }
                 falling = IsFalling();
                 MonitorCombo();
@@ -534,7 +534,7 @@ public class PlayerControl : MonoBehaviour
                         gameMain.GameOver();
                     }
                     CountUpDead();
-                    player_state_change = PLAYER_STATE.FALL;
+                    playerState = PLAYER_STATE.FALL;
                 }
                 falling = IsFalling();
                 MonitorCombo();
@@ -545,7 +545,7 @@ public class PlayerControl : MonoBehaviour
             case PLAYER_STATE.FALL:
                 Precipitate();
                 CutCombo();
-                PlayerStateReset();
+                ResetLevels();
                 break;
             case PLAYER_STATE.BROOM:
                 falling = IsFalling();
@@ -559,7 +559,7 @@ public class PlayerControl : MonoBehaviour
                     // called since the coroutine's own call will no longer happen.
                     StopCoroutine("Brooming");
                     FinishBrooming();
-                    player_state_change = PLAYER_STATE.TIMEOUT;
+                    playerState = PLAYER_STATE.TIMEOUT;
                 }
 
                 if (IsPrecipitate())
@@ -570,7 +570,7 @@ public class PlayerControl : MonoBehaviour
                         gameMain.GameOver();
                     }
                     CountUpDead();
-                    player_state_change = PLAYER_STATE.FALL;
+                    playerState = PLAYER_STATE.FALL;
                 }
 
                 AvertOutleapGaol();
@@ -593,7 +593,7 @@ public class PlayerControl : MonoBehaviour
 
                 if (timeValue.leftTime <= 0.0f)
                 {
-                    player_state_change = PLAYER_STATE.TIMEOUT;
+                    playerState = PLAYER_STATE.TIMEOUT;
                 }
 
                 if (isNodamage)
@@ -612,7 +612,7 @@ public class PlayerControl : MonoBehaviour
 
                     causeOfDeath = CauseOfDeath.Fall;
                     CountUpDead();
-                    player_state_change = PLAYER_STATE.FALL;
+                    playerState = PLAYER_STATE.FALL;
                 }
 
                 falling = IsFalling();
@@ -691,9 +691,9 @@ public class PlayerControl : MonoBehaviour
 
         // Skull damage and return arcs end on any landing, restoring movement and the
         // rotation-only locks.
-        if (player_state_change == PLAYER_STATE.DOKURO_DAMAGE || player_state_change == PLAYER_STATE.RETURN)
+        if (playerState == PLAYER_STATE.DOKURO_DAMAGE || playerState == PLAYER_STATE.RETURN)
         {
-            player_state_change = PLAYER_STATE.PLAYINGGAME;
+            playerState = PLAYER_STATE.PLAYINGGAME;
 
             rd.constraints = RigidbodyConstraints.FreezeRotationX |
                                     RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY;
@@ -705,7 +705,7 @@ public class PlayerControl : MonoBehaviour
         {
             // After time-out or with no life left, every panel except a blank ends the game; a
             // blank still drops the character through.
-            if (player_state_change == PLAYER_STATE.TIMEOUT || myLife.nokori_life <= 0)
+            if (playerState == PLAYER_STATE.TIMEOUT || myLife.nokori_life <= 0)
             {
                 switch (panel.GetKind())
                 {
@@ -883,13 +883,13 @@ public class PlayerControl : MonoBehaviour
                             Vector3 panelPositionJusted = new Vector3(panelPosition.x, 1.5f, panel.gameObject.transform.position.z);
                             previousPanelPosition = panelPositionJusted;
                             ClearMoveAxis();
-                            player_state_change = PLAYER_STATE.DOKURO_DAMAGE;
+                            playerState = PLAYER_STATE.DOKURO_DAMAGE;
                             myLife.LostLife();
                             causeOfDeath = CauseOfDeath.SkullPanel;
                             CountUpDead();
                             CutCombo();
                             // Skull damage also resets jump and speed levels to 3.
-                            PlayerStateReset();
+                            ResetLevels();
                             voice.PanelSkull();
                         }
                         break;
@@ -910,7 +910,7 @@ public class PlayerControl : MonoBehaviour
                     case Panel.KIND.BROOM:
                         previousPanelPosition = panel.gameObject.transform.position;
                         ClearMoveAxis();
-                        player_state_change = PLAYER_STATE.BROOM;
+                        playerState = PLAYER_STATE.BROOM;
                         jump_type = JUMP_TYPE.JUMP_TYPE_BROOM_PANEL;
                         IncrementCombo();
                         jumpVector = BROOM_PANEL_JUMP;
@@ -929,35 +929,33 @@ public class PlayerControl : MonoBehaviour
                         {
                             ClearMoveAxis();
                             rd.velocity = Vector3.zero;
-                            player_state_change = PLAYER_STATE.RETURN;
+                            playerState = PLAYER_STATE.RETURN;
                             jump_type = JUMP_TYPE.JUMP_TYPE_NORMAL;
                             IncrementCombo();
 
                             //プレイヤからパネルまでの位置ベクトル
                             float g = Mathf.Abs(Physics.gravity.y);
                             float THETA = 60f;
-                            float t = 0f;
-                            float u = 0f;
-                            float horizontalDistance = 0f;
+                            float launchSpeed = 0f;
+                            float apexHeight = 0f;
                             Vector3 myPosition = transform.position;
                             myPosition.y = 1.5f;
                             float distance = Vector3.Distance(myPosition, previousPanelPosition);
-                            horizontalDistance = 1f;
+                            apexHeight = 1f;
                             // Closer panels give a steeper angle: at distance 4 the angle is
                             // atan(1), about 0.785 rad.
-                            THETA = Mathf.Atan(4 * horizontalDistance / distance);
+                            THETA = Mathf.Atan(4 * apexHeight / distance);
 
-                            // With g = 9.81 and horizontalDistance 1, sqrt(2·g) is about 4.43; at
-                            // distance 4 sin(THETA) is about 0.707, so t is about 6.26.
-                            t = Mathf.Sqrt(2 * g * horizontalDistance) / Mathf.Sin(THETA);
-                            u = 2f * Mathf.Sqrt(2 * horizontalDistance / g);
+                            // With g = 9.81 and apexHeight 1, sqrt(2·g) is about 4.43; at
+                            // distance 4 sin(THETA) is about 0.707, so launchSpeed is about 6.26.
+                            launchSpeed = Mathf.Sqrt(2 * g * apexHeight) / Mathf.Sin(THETA);
 
                             Vector3 w = Vector3.zero;
 
                             w.x = previousPanelPosition.x - myPosition.x;
                             w.z = previousPanelPosition.z - myPosition.z;
                             w.y = 0;
-                            // Only the horizontal direction is kept; length comes from mass, t and
+                            // Only the horizontal direction is kept; length comes from mass, launchSpeed and
                             // the factor n.
                             w = w.normalized;
 
@@ -969,11 +967,11 @@ public class PlayerControl : MonoBehaviour
                                 n = 0.5f;
                             }
 
-                            w.x *= rd.mass * t * n;
-                            w.z *= rd.mass * t * n;
+                            w.x *= rd.mass * launchSpeed * n;
+                            w.z *= rd.mass * launchSpeed * n;
                             // Vertical impulse is mass·g·1, giving a vertical speed change of
                             // about 9.81 for any mass.
-                            w.y = rd.mass * g * horizontalDistance;
+                            w.y = rd.mass * g * apexHeight;
 
                             jumpVector = w;
 
@@ -1082,13 +1080,13 @@ public class PlayerControl : MonoBehaviour
 
         // 移動時の位置補正
         {
-            GameObject templateObj = floor.gameObject;
+            GameObject floorObj = floor.gameObject;
             Vector3 player_position = this.transform.position;
             // Snaps only when the character's y is at least the trigger's lower face, so entering
             // from below does not teleport it onto the panel.
-            if (templateObj.transform.position.y - templateObj.transform.lossyScale.y / 2 <= player_position.y)
+            if (floorObj.transform.position.y - floorObj.transform.lossyScale.y / 2 <= player_position.y)
             {
-                player_position.y = templateObj.transform.position.y;
+                player_position.y = floorObj.transform.position.y;
                 // Moves half way toward the panel height in one step instead of placing it
                 // exactly.
                 transform.localPosition = Vector3.Lerp(transform.position, player_position, 0.5f);
@@ -1159,9 +1157,9 @@ public class PlayerControl : MonoBehaviour
                     jumpVector = Vector3.up * JUMP_POWER[1];
                     ClearMoveAxis();
 
-                    GameObject templateObj = floor.gameObject;
+                    GameObject floorObj = floor.gameObject;
                     Vector3 player_position = this.transform.position;
-                    player_position.y = templateObj.transform.localPosition.y;
+                    player_position.y = floorObj.transform.localPosition.y;
                     transform.localPosition = Vector3.Lerp(transform.position, player_position, 0.5f);
                     model.animator.SetTrigger("Jump");
                     hopControl.Action("Jump");
@@ -1182,7 +1180,7 @@ public class PlayerControl : MonoBehaviour
     void OnTriggerEnter(Collider c)
     {
         // After the goal, landings skip panel effects entirely.
-        if (player_state_change == PLAYER_STATE.GOAL)
+        if (playerState == PLAYER_STATE.GOAL)
         {
             OnTriggerEnterPanelAfterGoal(c);
             return;
@@ -1198,11 +1196,11 @@ public class PlayerControl : MonoBehaviour
 
         if (c.gameObject.CompareTag("Goal"))
         {
-            GameObject templateObj = c.gameObject;
+            GameObject floorObj = c.gameObject;
             Vector3 player_position = this.transform.position;
-            if (templateObj.transform.position.y - templateObj.transform.lossyScale.y / 2 <= player_position.y)
+            if (floorObj.transform.position.y - floorObj.transform.lossyScale.y / 2 <= player_position.y)
             {
-                player_position.y = templateObj.transform.position.y;
+                player_position.y = floorObj.transform.position.y;
                 transform.localPosition = Vector3.Lerp(transform.position, player_position, 0.5f);
                 falling = false;
             }
@@ -1211,7 +1209,7 @@ public class PlayerControl : MonoBehaviour
             gameMain.Goal();
             withCamera.cameraState = CAMERASTATE.ROTATE;
 
-            player_state_change = PLAYER_STATE.GOAL;
+            playerState = PLAYER_STATE.GOAL;
         }
         else if (c.gameObject.CompareTag("Finish"))
         {
@@ -1220,7 +1218,7 @@ public class PlayerControl : MonoBehaviour
             StopCoroutine("Brooming");
             FinishBrooming();
 
-            player_state_change = PLAYER_STATE.IN_GOAL_AREA;
+            playerState = PLAYER_STATE.IN_GOAL_AREA;
             gameMain.OnEnterGoalArea();
         }
     }
@@ -1231,7 +1229,7 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     void OnTriggerExit(Collider c)
     {
-        switch (player_state_change)
+        switch (playerState)
         {
             case PLAYER_STATE.GOAL:
             case PLAYER_STATE.IN_GOAL_AREA:
@@ -1246,7 +1244,7 @@ public class PlayerControl : MonoBehaviour
                     rd.constraints |= RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
                     StopCoroutine("Brooming");
                     FinishBrooming();
-                    player_state_change = PLAYER_STATE.IN_GOAL_AREA;
+                    playerState = PLAYER_STATE.IN_GOAL_AREA;
                 }
                 break;
         }
@@ -1258,7 +1256,7 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     void Initialize()
     {
-        player_state_change = PLAYER_STATE.STANDBY;
+        playerState = PLAYER_STATE.STANDBY;
         fall_flag = true;
         isNodamage = false;
         noDamageTimer = 0;
@@ -1359,7 +1357,6 @@ public class PlayerControl : MonoBehaviour
 
         // rd.velocity は速度ベクトル
         Vector3 velocity = rd.velocity;
-        velocity = new Vector3(velocity.x, rd.velocity.y, rd.velocity.z);
 
 
         switch (jump_type)
@@ -1488,24 +1485,22 @@ public class PlayerControl : MonoBehaviour
         if (myLife.nokori_life <= 0)
         {
             gameObject.SetActive(false);
-            player_state_change = PLAYER_STATE.GAME_OVER;
+            playerState = PLAYER_STATE.GAME_OVER;
         }
         else
         {
             rd.velocity = Vector3.zero;
             rd.useGravity = true;
             fall_flag = true;
-            player_state_change = PLAYER_STATE.PLAYINGGAME;
-            Vector3 recoveryPosition = new Vector3(recoveryPanelPosition.x, recoveryPanelPosition.y + 3.0f, recoveryPanelPosition.z);
-
-            transform.position = recoveryPosition;
+            playerState = PLAYER_STATE.PLAYINGGAME;
+            transform.position = new Vector3(recoveryPanelPosition.x, recoveryPanelPosition.y + 3.0f, recoveryPanelPosition.z);
         }
     }
 
     public void GameOver()
     {
         CutCombo();
-        player_state_change = PLAYER_STATE.GAME_OVER;
+        playerState = PLAYER_STATE.GAME_OVER;
 
         //停止
         rd.constraints = RigidbodyConstraints.FreezeAll;
@@ -1516,13 +1511,13 @@ public class PlayerControl : MonoBehaviour
 
     public PLAYER_STATE getState()
     {
-        return (player_state_change);
+        return (playerState);
     }
 
     /// <summary>
     /// Resets both levels to 3, regardless of the maximum or costume bonus.
     /// </summary>
-    void PlayerStateReset()
+    void ResetLevels()
     {
         jumpLevel = 3;
         speedLevel = 3;
@@ -1573,9 +1568,9 @@ public class PlayerControl : MonoBehaviour
     void FinishBrooming()
     {
         // Only acts while still in BROOM, so calling it again after a stop is harmless.
-        if (player_state_change == PLAYER_STATE.BROOM)
+        if (playerState == PLAYER_STATE.BROOM)
         {
-            player_state_change = PLAYER_STATE.PLAYINGGAME;
+            playerState = PLAYER_STATE.PLAYINGGAME;
 
             //移動禁止解除
             rd.constraints &= ~RigidbodyConstraints.FreezePositionY;
@@ -1590,14 +1585,12 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     public void NoDamageing()
     {
-        noDamageTimer += 1.0f * Time.deltaTime;
+        noDamageTimer += Time.deltaTime;
 
         if (noDamageTimer > noDamageTimeLimit - 2.0f)
         {
-                float tempVolumeWarn = 0;
                 // volumeBgm / 2.5 gives 0.4 of the saved volume, e.g. 0.8 becomes 0.32.
-                tempVolumeWarn = volumeBgm / 2.5f;
-                audioSource.volume = tempVolumeWarn;
+                audioSource.volume = volumeBgm / 2.5f;
         }
 
         if (noDamageTimer > noDamageTimeLimit)
@@ -1621,12 +1614,12 @@ public class PlayerControl : MonoBehaviour
 
     public void PreStartPlayGame()
     {
-        player_state_change = PLAYER_STATE.PRE_PLAYINGGAME;
+        playerState = PLAYER_STATE.PRE_PLAYINGGAME;
     }
 
     public void StartPlayGame()
     {
-        player_state_change = PLAYER_STATE.PLAYINGGAME;
+        playerState = PLAYER_STATE.PLAYINGGAME;
     }
 
     public void GiveCoin(int coin)
@@ -1677,8 +1670,7 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     void MonitorCombo()
     {
-        float timeOfComboChaninableCache = timeOfComboChaninable;
-        if (timeOfComboChaninableCache > 0f)
+        if (timeOfComboChaninable > 0f)
         {
             timeOfComboChaninable -= Time.deltaTime;
             if (timeOfComboChaninable <= 0f)
@@ -1715,7 +1707,7 @@ public class PlayerControl : MonoBehaviour
     /// </summary>
     public void Continue()
     {
-        if (player_state_change != PLAYER_STATE.GAME_OVER)
+        if (playerState != PLAYER_STATE.GAME_OVER)
         {
             return;
         }
@@ -1723,7 +1715,7 @@ public class PlayerControl : MonoBehaviour
         isContinue = true;
         myLife.Continue();
 
-        player_state_change = PLAYER_STATE.FALL;
+        playerState = PLAYER_STATE.FALL;
 
         Destroy(transform.FindChild("Model").gameObject);
         model.Recreate();

@@ -20,9 +20,9 @@ public class PositionBar : MonoBehaviour {
 	//--------------------------------------------
 	void Start () {
 		pictNumber = 
-			this.transform.FindChild("PictureNumber").GetComponent<PictureNumber>() as PictureNumber;
+			this.transform.FindChild("PictureNumber").GetComponent<PictureNumber>();
 		playerSymbol = 
-			this.transform.FindChild("PlayerSymbol").GetComponent<RectTransform>() as RectTransform;
+			this.transform.FindChild("PlayerSymbol").GetComponent<RectTransform>();
 		UpdateFacePosition( 0f );
 		pictNumber.SetValue ((int)Math.Truncate (0.0));
 	}

@@ -62,8 +62,8 @@ public class StageOpenDialog : MonoBehaviour {
 		stageTextNumAnimator = stageTextNum.GetComponent<Animator>();
 	
 		setuped = false;
-		startVoice = transform.FindChild ("StageOpenVoice").GetComponent<AudioSource> () as AudioSource;
-		startVoiceRes = transform.FindChild ("StageOpenVoiceRes").GetComponent<AudioSource> () as AudioSource;
+		startVoice = transform.FindChild ("StageOpenVoice").GetComponent<AudioSource> ();
+		startVoiceRes = transform.FindChild ("StageOpenVoiceRes").GetComponent<AudioSource> ();
 	}
 
 	/*--------------*/
@@ -137,7 +137,7 @@ public class StageOpenDialog : MonoBehaviour {
 			startVoice.clip = starHoptVoice [3];
 			startVoice.Play ();
 			startVoiceRes.PlayDelayed (3.0f);
-		} else if (currentStageNumber == ANIMATION_LENGTH) {
+		} else if (currentStageNumber == 30) {
 			startVoice.clip = starHoptVoice [4];
 			startVoice.Play ();
 			startVoiceRes.PlayDelayed (3.0f);
