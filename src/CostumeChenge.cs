@@ -91,12 +91,12 @@ public class CostumeChenge : MonoBehaviour
 	/// <summary>オールして帰ってきた時などはこっちで再生成する</summary>
 	public void Recreate()
 	{
-		Transform oldMode = transform.FindChild( "Model" );
-		if( oldMode != null )
+		Transform oldModel = transform.FindChild( "Model" );
+		if( oldModel != null )
 		{
 			// Destroy takes effect at frame end, so the old and new "Model" children briefly
 			// coexist.
-			Destroy( oldMode.gameObject );
+			Destroy( oldModel.gameObject );
 		}
 		Create();
 	}
@@ -106,10 +106,10 @@ public class CostumeChenge : MonoBehaviour
 	public void CostumeChange()
 	{
 		//前のやつは容赦なく削除
-		Transform oldMode = transform.FindChild( "Model" );
-		if( oldMode != null )
+		Transform oldModel = transform.FindChild( "Model" );
+		if( oldModel != null )
 		{
-			Destroy( oldMode.gameObject );
+			Destroy( oldModel.gameObject );
 		}
 		// Takes the outfit from the static costumeChange, which other scripts set before the flag
 		// is raised.

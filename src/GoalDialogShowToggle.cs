@@ -22,17 +22,17 @@ public class GoalDialogShowToggle : MonoBehaviour
 	public void OnClick()
 	{
 		if (isShow) {
-			foreach (var difficult in togglableObjects) {
-				objectsOriginalAnchoredPositions[difficult] = difficult.anchoredPosition;
-				objectsOriginalScales[difficult] = difficult.localScale;
+			foreach (var target in togglableObjects) {
+				objectsOriginalAnchoredPositions[target] = target.anchoredPosition;
+				objectsOriginalScales[target] = target.localScale;
 				// Hidden by moving far off screen and scaling to zero, leaving the objects active.
-				difficult.anchoredPosition = new Vector2(10000, 10000);
-				difficult.localScale = Vector3.zero;
+				target.anchoredPosition = new Vector2(10000, 10000);
+				target.localScale = Vector3.zero;
 			}
 		} else {
-			foreach (var difficult in togglableObjects) {
-				difficult.anchoredPosition = (Vector2)objectsOriginalAnchoredPositions[difficult];
-				difficult.localScale = (Vector3)objectsOriginalScales[difficult];
+			foreach (var target in togglableObjects) {
+				target.anchoredPosition = (Vector2)objectsOriginalAnchoredPositions[target];
+				target.localScale = (Vector3)objectsOriginalScales[target];
 			}
 		}
 

@@ -103,7 +103,7 @@ public class KohaneRoom : MonoBehaviour {
     //カメラを停止させる
     private bool ispauseCamera;
     private Vector3 mousePosition = new Vector3 (0.0f, 0.0f, 0.0f);
-    private bool isCameraMove;
+    private bool isBedTopView;
     private bool isVoice01;
     private bool isVoice02;
     private bool isVoice03;
@@ -219,9 +219,8 @@ public class KohaneRoom : MonoBehaviour {
             case 2:
                 Touch touch0 = Input.GetTouch(0);
                 Touch touch1 = Input.GetTouch(1);
-                Vector2 boTouch0 = touch0.position;
                 //画面の右半分タッチしたとき
-                if (boTouch0.x > screenCenterSize)
+                if (touch0.position.x > screenCenterSize)
                 {
                     if (isPushjoyStick)
                     {
@@ -534,16 +533,16 @@ public class KohaneRoom : MonoBehaviour {
     //ビューモードに入るときの移動場所のランダムに決める
     void LotteryAnimeTrigger()
     {
-        int LotteryAnimeTrigger = Random.Range(0, 4);
-        if (beforeLotAnimeTrigger == LotteryAnimeTrigger)
+        int place = Random.Range(0, 4);
+        if (beforeLotAnimeTrigger == place)
         {
-            if (LotteryAnimeTrigger == 3)
+            if (place == 3)
             {
-                LotteryAnimeTrigger--;
+                place--;
             }
             else
             {
-                LotteryAnimeTrigger++;
+                place++;
             }
         }
         // Always starts with the first camera-switch button visible, matching the cycle in
@@ -551,7 +550,7 @@ public class KohaneRoom : MonoBehaviour {
         ViewCameraObject[0].SetActive(true);
         ViewCameraObject[1].SetActive(false);
         ViewCameraObject[2].SetActive(false);
-        switch (LotteryAnimeTrigger)
+        switch (place)
         {
             //ベッドの時
             case (int)ANIME_PLACE.BED:
@@ -595,8 +594,8 @@ public class KohaneRoom : MonoBehaviour {
         }
         // Both values are static. beforeLotAnimeTrigger therefore also blocks a repeat across
         // separate visits to the room.
-        currentLotAnimeTrigger = LotteryAnimeTrigger;
-        beforeLotAnimeTrigger = LotteryAnimeTrigger;
+        currentLotAnimeTrigger = place;
+        beforeLotAnimeTrigger = place;
     }
 
     void DeskAnimetion(AnimatorStateInfo stateInfo)
@@ -814,9 +813,9 @@ public class KohaneRoom : MonoBehaviour {
                 roteY = cameraObject.transform.eulerAngles.y - 180;
 
             }
-            // When isCameraMove is set (the bed top view in OnClickViewCamera2), y is pinned at
+            // In the bed top view (OnClickViewCamera2), y is pinned at
             // the camera's height.
-            if (!isCameraMove)
+            if (!isBedTopView)
             {
                 worldPos = new Vector3(crossbuttonWidth * Mathf.Cos(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.x, crossbuttonheight * 0.01f + cameraObject.transform.localPosition.y, crossbuttonWidth * Mathf.Sin(Mathf.PI / 180.0f * roteY) * 0.01f + cameraObject.transform.localPosition.z);
             }
@@ -827,7 +826,7 @@ public class KohaneRoom : MonoBehaviour {
             // A move is applied only if the whole new position stays inside the room box: x from
             // -1.5 to 1.5, y from 0.25 to 2.0 (not checked in the top view, which sits at 2), z
             // from -1.3 to 1.5. A step that would leave the box is dropped entirely, not clamped.
-            if (worldPos.x > -1.5f && worldPos.x < 1.5f && (isCameraMove || worldPos.y > 0.25f && worldPos.y < 2.0f) && worldPos.z > -1.3f && worldPos.z < 1.5f)
+            if (worldPos.x > -1.5f && worldPos.x < 1.5f && (isBedTopView || worldPos.y > 0.25f && worldPos.y < 2.0f) && worldPos.z > -1.3f && worldPos.z < 1.5f)
             {
                 cameraObject.transform.localPosition = worldPos;
             }
@@ -840,11 +839,10 @@ public class KohaneRoom : MonoBehaviour {
     /// </summary>
     private void cameraRotateMove()
     {
-        if (!isCameraMove)
+        if (!isBedTopView)
         {
             JoyStickMove();
             float changeCammeravalueX = 0.0f;
-            float changeCammeravalueY = 0.0f;
             Vector3 cameraChange;
 
             cameraChange = new Vector3 (cameraObject.transform.eulerAngles.x + -rotaValue.y * 0.1f, cameraObject.transform.eulerAngles.y + -rotaValue.x * 0.1f, 0);
@@ -873,8 +871,8 @@ public class KohaneRoom : MonoBehaviour {
     {
         float screenHalfValueX = Screen.width / 2;
         float screenHalfValueY = Screen.height / 2;
-        float upTime = 0f;
-        float nextCoune;
+        float beganDistance = 0f;
+        float currentDistance;
         //２点入力で取得していた場合
         if (Input.touchCount == 2)
         {
@@ -886,32 +884,32 @@ public class KohaneRoom : MonoBehaviour {
                 touch1.position.x < screenHalfValueX + 300 && touch1.position.x > screenHalfValueX - 300 &&
                 touch1.position.y < screenHalfValueY + 400 && touch1.position.y > screenHalfValueY - 400)
             {
-                // upTime is a local reset to 0 on each call, so the zoom size in the branches
+                // beganDistance is a local reset to 0 on each call, so the zoom size in the branches
                 // below equals the current finger distance. For example, a 300 px spread gives 300
                 // × 0.0001 = 0.03 units per step.
                 if (touch1.phase == TouchPhase.Began)
                 {
-                    upTime = Vector3.Distance(touch0.position, touch1.position);
+                    beganDistance = Vector3.Distance(touch0.position, touch1.position);
                 }
                 else if (touch0.phase == TouchPhase.Moved || touch1.phase == TouchPhase.Moved)
                 {
-                    nextCoune = Vector3.Distance(touch0.position, touch1.position);
-                    if (Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 1 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 2 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 3 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) + 4 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 1 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 2 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 3 ||
-                        Mathf.Floor(distanceBefore) == Mathf.Floor(nextCoune) - 4)
+                    currentDistance = Vector3.Distance(touch0.position, touch1.position);
+                    if (Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) + 1 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) + 2 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) + 3 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) + 4 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) - 1 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) - 2 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) - 3 ||
+                        Mathf.Floor(distanceBefore) == Mathf.Floor(currentDistance) - 4)
                     {
                         zoomMoveState = (int)ZOOM_MOVE_STAYTE.STAY;
                     }
-                    else if (Mathf.Floor(distanceBefore) < Mathf.Floor(nextCoune))
+                    else if (Mathf.Floor(distanceBefore) < Mathf.Floor(currentDistance))
                     {
                         zoomMoveState = (int)ZOOM_MOVE_STAYTE.BACK;
                     }
-                    else if (Mathf.Floor(distanceBefore) > Mathf.Floor(nextCoune))
+                    else if (Mathf.Floor(distanceBefore) > Mathf.Floor(currentDistance))
                     {
                         zoomMoveState = (int)ZOOM_MOVE_STAYTE.FRONT;
 
@@ -923,10 +921,10 @@ public class KohaneRoom : MonoBehaviour {
                     switch (zoomMoveState)
                     {
                         case (int)ZOOM_MOVE_STAYTE.BACK:
-                            zoomValue = -(nextCoune - upTime);
+                            zoomValue = -(currentDistance - beganDistance);
                             break;
                         case (int)ZOOM_MOVE_STAYTE.FRONT:
-                            zoomValue = nextCoune - upTime;
+                            zoomValue = currentDistance - beganDistance;
                             break;
                         case (int)ZOOM_MOVE_STAYTE.STAY:
                             zoomValue = 0f;
@@ -934,7 +932,7 @@ public class KohaneRoom : MonoBehaviour {
                     }
                     // The distance is stored only on Moved steps. The next comparison is therefore
                     // made against the last moving frame.
-                    distanceBefore = nextCoune;
+                    distanceBefore = currentDistance;
                 }
             }
             else
@@ -961,7 +959,7 @@ public class KohaneRoom : MonoBehaviour {
         if (zoomValue != 0f)
         {
             //カメラONになる前のズーム操作
-            if (!isCameraMove)
+            if (!isBedTopView)
             {
                 worldZoom = new Vector3 (zoomValue * Mathf.Cos (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.x, zoomValue * Mathf.Cos (Mathf.PI / 180.0f * zoomRoteX) * 0.0001f + cameraObject.transform.localPosition.y, zoomValue * Mathf.Sin (Mathf.PI / 180.0f * zoomRoteY) * 0.0001f + cameraObject.transform.localPosition.z);
             }
@@ -971,7 +969,7 @@ public class KohaneRoom : MonoBehaviour {
             }
             // Zoom uses the same room box as cameraMove. A step that would leave the box is
             // ignored.
-            if (worldZoom.x > -1.5f && worldZoom.x < 1.5f && (isCameraMove || worldZoom.y > 0.25f && worldZoom.y < 2.0f) && worldZoom.z > -1.3f && worldZoom.z < 1.5f)
+            if (worldZoom.x > -1.5f && worldZoom.x < 1.5f && (isBedTopView || worldZoom.y > 0.25f && worldZoom.y < 2.0f) && worldZoom.z > -1.3f && worldZoom.z < 1.5f)
             {
                 cameraObject.transform.localPosition = worldZoom;
             }
@@ -1043,8 +1041,7 @@ public class KohaneRoom : MonoBehaviour {
 	/// FixedUpdate stops copying touches to it.
 	/// </summary>
 	public void OnClickJoyStickNonEnter(){
-		Vector3 pos = joystick_back.transform.position;
-		joystick.transform.position = pos;
+		joystick.transform.position = joystick_back.transform.position;
 		rotaValue = new Vector3 (0f, 0f, 0f);
 		isjoyStickMove = false;
 		isPushjoyStick = false;
@@ -1111,7 +1108,7 @@ public class KohaneRoom : MonoBehaviour {
         // Resetting the heroine's pose is left to ReturnCostumeChange on the next fixed step.
         currentState = (int)ROOM_STATE.RETURN_COSTUME_CHANGE;
         ispauseCamera = false;
-        isCameraMove = false;
+        isBedTopView = false;
         isAnimetionLot = false;
         isAnimetionLot02 = false;
         // Clearing this static flag brings the controls guide back on the first pause of the next
@@ -1173,7 +1170,7 @@ public class KohaneRoom : MonoBehaviour {
     {
         ViewCameraObject[0].SetActive(false);
         ViewCameraObject[1].SetActive(true);
-        isCameraMove = false;
+        isBedTopView = false;
         switch (currentLotAnimeTrigger)
         {
             //ベッドの時
@@ -1207,7 +1204,7 @@ public class KohaneRoom : MonoBehaviour {
     {
         ViewCameraObject[1].SetActive(false);
         ViewCameraObject[2].SetActive(true);
-        isCameraMove = false;
+        isBedTopView = false;
         switch (currentLotAnimeTrigger)
         {
             //ベッドの時
@@ -1215,7 +1212,7 @@ public class KohaneRoom : MonoBehaviour {
                 // This preset looks straight down (pitch 90) from y 2. That height is outside
                 // the move box, which tops out below 2.0, so cameraMove and zoom keep y and
                 // check only x and z in this view.
-                isCameraMove = true;
+                isBedTopView = true;
                 cameraObject.transform.position = new Vector3(-1f, 2f, -0.5f);
                 cameraObject.transform.eulerAngles = new Vector3(90f, 180f, 0f);
                 break;
@@ -1246,7 +1243,7 @@ public class KohaneRoom : MonoBehaviour {
     {
         ViewCameraObject[2].SetActive(false);
         ViewCameraObject[0].SetActive(true);
-        isCameraMove = false;
+        isBedTopView = false;
         switch (currentLotAnimeTrigger)
         {
             //ベッドの時
@@ -1394,9 +1391,7 @@ public class KohaneRoom : MonoBehaviour {
             }
         }
 
-		string url = string.Empty;
-
-		url = "https://play.google.com/store/apps/details?id=com.example.hopping_girl2";
+		string url = "https://play.google.com/store/apps/details?id=com.example.hopping_girl2";
 
 		// Sharing happens only on Android and iOS. On any other platform the loading screen is
 		// simply hidden again.

@@ -16,7 +16,7 @@ public class LottelyTreasure : MonoBehaviour {
 	}
 	static float lotNumBoxColor;
 	static float lotNumItemKind;
-	static float lotYokokuKind;
+	static float lotNumYokokuKind;
 	/// <summary>
 	/// Results are static, so every instance shares the latest draw.
 	/// </summary>
@@ -139,7 +139,7 @@ public class LottelyTreasure : MonoBehaviour {
 		// resultCoinKind and resultExpendItem are not reset and keep the previous draw's values.
 		lotNumBoxColor = 0.0f;
 		lotNumItemKind = 0.0f;
-		lotYokokuKind = 0.0f;
+		lotNumYokokuKind = 0.0f;
 		resultBoxColor = 0;
 		resultItemKind = 0;
 	}
@@ -271,13 +271,13 @@ public class LottelyTreasure : MonoBehaviour {
 	public void LottlyYokokuKind(){
 
 		//予告確率抽選(0.0f~1.0fで抽選)
-		lotYokokuKind = Random.Range(0.0f, 1.00f);
+		lotNumYokokuKind = Random.Range(0.0f, 1.00f);
 	
 		//予告確率抽選ループ
 		for(int index = 0; index < 5 ; index++){
 
 			//補正後
-			if(lotYokokuKind < lotYokokuTable[index, resultItemKind]){
+			if(lotNumYokokuKind < lotYokokuTable[index, resultItemKind]){
 				// The table is read by column, with resultItemKind selecting it, so the preview
 				// depends on the prize already drawn.
 				SaveManager.saveYokokuKind(index);
@@ -285,7 +285,7 @@ public class LottelyTreasure : MonoBehaviour {
 				break;
 			}
 			//予告確率（数値から確率抽選後の数値引いてく）
-			lotYokokuKind -= lotYokokuTable[index, resultItemKind];
+			lotNumYokokuKind -= lotYokokuTable[index, resultItemKind];
 		}
 
 	}

@@ -151,9 +151,9 @@ public class StageSelectDialog : MonoBehaviour
 		// C, D order; for null or any other string the icon turns fully transparent instead of
 		// being deactivated, and the white reset above restores it on the next Show.
 		var dict = new Dictionary<string, int>{ {"S",0},{"A",1},{"B",2},{"C",3},{"D",4} };
-		int Index;
-		if (rankStr != null && dict.TryGetValue (rankStr, out Index)) {
-			switch (Index) {
+		int rankIndex;
+		if (rankStr != null && dict.TryGetValue (rankStr, out rankIndex)) {
+			switch (rankIndex) {
 			case 0:
 				clearRankIcon.sprite = rankSprites [0];
 				break;
@@ -181,11 +181,10 @@ public class StageSelectDialog : MonoBehaviour
 			stage30Thumnail.SetActive(false);
 		}
 
-		var i = stageNumber;
 		// The resource path is built from the stage number, e.g. stage 7 loads
 		// StageThumbnail/thumbnail_stage_7_0, and only the first sprite found goes to
 		// thumbnails[0].
-		Sprite[] sprites = Resources.LoadAll<Sprite>("StageThumbnail/thumbnail_stage_" + i + "_" + 0);
+		Sprite[] sprites = Resources.LoadAll<Sprite>("StageThumbnail/thumbnail_stage_" + stageNumber + "_" + 0);
 		if (sprites != null) {
 			thumbnails[0].sprite = sprites[0];
 		}
@@ -277,19 +276,19 @@ public class StageSelectDialog : MonoBehaviour
 
 		// For the kind chosen in WorldItemSelect, marks that item as selected and calls its
 		// matching minus save; kind 0 writes nothing item-related.
-		case 1:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.T_DRINK:
 			SaveManager.saveGetSelectUpTDrink();
 			SaveManager.saveMinusUpTDrink ();
 			break;
-		case 2:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.HOPUP_TIMER:
 			SaveManager.saveGetSelectHopupTimer();
 			SaveManager.saveMinusHopupTimer ();
 			break;
-		case 3:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.STAND:
 			SaveManager.saveGetSelectStand();
 			SaveManager.saveMinusStand ();
 			break;
-		case 4:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.COIN_WORLD:
 			SaveManager.saveGetSelectCoinWorld ();
 			SaveManager.saveMinusCoinWorld ();
 			break;
@@ -331,19 +330,19 @@ public class StageSelectDialog : MonoBehaviour
 		audioSource.Play ();
 
 		switch (WorldItemSelect.itemKind) {
-		case 1:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.T_DRINK:
 			SaveManager.saveGetSelectUpTDrink ();
 			SaveManager.saveMinusUpTDrink ();
 			break;
-		case 2:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.HOPUP_TIMER:
 			SaveManager.saveGetSelectHopupTimer ();
 			SaveManager.saveMinusHopupTimer ();
 			break;
-		case 3:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.STAND:
 			SaveManager.saveGetSelectStand ();
 			SaveManager.saveMinusStand ();
 			break;
-		case 4:
+		case (int)WorldItemSelect.SELECT_ITEM_KIND.COIN_WORLD:
 			SaveManager.saveGetSelectCoinWorld ();
 			SaveManager.saveMinusCoinWorld ();
 			break;
