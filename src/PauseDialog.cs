@@ -78,17 +78,17 @@ public class PauseDialog : MonoBehaviour
 	IEnumerator LoadSceneDebugGroomParameter()
 	{
 		NowLoadingSimple.Show();
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneDebugRoomGroomParameter");
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		AsyncOperation asyncState = Application.LoadLevelAsync("SceneDebugRoomGroomParameter");
+		asyncState.allowSceneActivation = false;
 		
-		while(asyncStateKohaneRoom.progress < 0.9f) {
+		while(asyncState.progress < 0.9f) {
 			yield return null;
 		}
 		
 		yield return new WaitForSeconds(1.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
+		asyncState.allowSceneActivation = true;
 		NowLoadingSimple.Hide();
 		
-		yield return asyncStateKohaneRoom;
+		yield return asyncState;
 	}
 }

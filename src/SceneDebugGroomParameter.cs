@@ -193,21 +193,21 @@ public class SceneDebugGroomParameter : MonoBehaviour
     IEnumerator LoadSceneTobioShop()
     {
         NowLoadingSimple.Show();
-        AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneShop");
-        asyncStateKohaneRoom.allowSceneActivation = false;
+        AsyncOperation asyncState = Application.LoadLevelAsync("SceneShop");
+        asyncState.allowSceneActivation = false;
 
         // Polls every frame until loading reaches 0.9, where it stops while activation is held.
         // After a one-second pause, activation is allowed and the loading screen is hidden before
         // waiting on the operation.
-        while (asyncStateKohaneRoom.progress < 0.9f)
+        while (asyncState.progress < 0.9f)
         {
             yield return null;
         }
 
         yield return new WaitForSeconds(1.0f);
-        asyncStateKohaneRoom.allowSceneActivation = true;
+        asyncState.allowSceneActivation = true;
         NowLoadingSimple.Hide();
 
-        yield return asyncStateKohaneRoom;
+        yield return asyncState;
     }
 }

@@ -38,20 +38,20 @@ public class SceneHopping : MonoBehaviour
 		Vungle.init ("YOUR_ANDROID_APP_ID", "YOUR_IOS_APP_ID", "YOUR_WINDOWS_APP_ID");
 		vungleCommon.initializeEventHandlers ();
 		int stage = SaveManager.loadSelectedStageNumber ();
-		int titukinoBg = 0;
+		int skyTextureIndex = 0;
 		// Stages 1-10, 11-20 and 21-30 pick sky textures 0, 1 and 2; any other number falls back
 		// to texture 0, so skyBgTexture needs at least three entries.
 		if (stage > 0 && stage < 11) {
-			titukinoBg = 0;
+			skyTextureIndex = 0;
 		} else if (stage > 10 && stage < 21) {
-			titukinoBg = 1;
+			skyTextureIndex = 1;
 		} else if (stage > 20 && stage < 31) {
-			titukinoBg = 2;
+			skyTextureIndex = 2;
 		} else {
-			titukinoBg = 0;
+			skyTextureIndex = 0;
 		}
 		skyBgrendara = skyBg.GetComponent<MeshRenderer> ();
-		skyBgrendara.material.mainTexture = skyBgTexture[titukinoBg];
+		skyBgrendara.material.mainTexture = skyBgTexture[skyTextureIndex];
 		isPause = false;
 
 		gameMain = FindObjectOfType<GameMain>();
@@ -77,20 +77,20 @@ public class SceneHopping : MonoBehaviour
 
 	IEnumerator LoadSceneTreasureBox(){
 		NowLoadingSimple.Show ();
-		AsyncOperation asyncStateKohaneRoom = Application.LoadLevelAsync("SceneTreasureBox");
+		AsyncOperation asyncState = Application.LoadLevelAsync("SceneTreasureBox");
 		// Activation is held back so the scene only switches after the fixed one second wait
 		// below.
-		asyncStateKohaneRoom.allowSceneActivation = false;
+		asyncState.allowSceneActivation = false;
 
 		// With activation disabled, progress stops at 0.9 rather than reaching 1, so 0.9 means the
 		// load is finished.
-		while(asyncStateKohaneRoom.progress < 0.9f) {
+		while(asyncState.progress < 0.9f) {
 			yield return null;
 		}
 
 		yield return new WaitForSeconds(1.0f);
-		asyncStateKohaneRoom.allowSceneActivation = true;
-		yield return asyncStateKohaneRoom;
+		asyncState.allowSceneActivation = true;
+		yield return asyncState;
 	}
 
 	public void OnClickContinueButton500Coin()
@@ -261,8 +261,7 @@ public class SceneHopping : MonoBehaviour
 			if (fi != null && fi.Exists && fi.Length > 0) break;
 		}
 
-		string url = string.Empty;
-		url = "https://play.google.com/store/apps/details?id=com.example.hoppinggame";
+		string url = "https://play.google.com/store/apps/details?id=com.example.hoppinggame";
 
         
 		// Sharing happens only on iOS and Android; on other platforms the loading overlay is just

@@ -85,8 +85,7 @@ public class ServerSynchronizer {
     }
 
     public static bool IsLogin() {
-        NCMBUser currentUser = NCMBUser.CurrentUser;
-        return currentUser != null;
+        return NCMBUser.CurrentUser != null;
     }
 
     public static string GetCurrentUserName() {
