@@ -106,7 +106,7 @@ public class HoppingJoypad : MonoBehaviour
         float rad;
         //방금 구한 원을 이동 범위로 제한
 
-        //retio가 반지름 보다 크면 계산
+        //distance가 반지름 보다 크면 계산
         if (distance > radious)
         {
             //y, x값을 통해 각도 구함, 라디안 값이 나옴
